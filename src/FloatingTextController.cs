@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class FloatingTextController : MonoBehaviour
+{
+
+	static FloatingText popupTextLight;
+	static FloatingText popupTextHeavy;
+	static GameObject canvas;
+
+	public static void Initialize()
+	{
+		canvas = GameObject.Find("Canvas");
+
+		if (!popupTextLight)
+			popupTextLight = Resources.Load<FloatingText>("Prefabs/PopUpTextParentLight");
+
+		if (!popupTextHeavy)
+			popupTextHeavy = Resources.Load<FloatingText>("Prefabs/PopUpTextParentHeavy");
+	}
+
+	public static void CreateFloatingText(float text, Transform location)
+	{
+		Vector2 _location = Camera.main.WorldToScreenPoint(new Vector2(location.position.x+Random.Range(-0.2f, 0.2f), location.position.y + Random.Range(7f, 9f)));
+		if (text <= 30)
+		{
+			FloatingText instance = Instantiate(popupTextLight);
+
+			instance.transform.SetParent(canvas.transform, false);
+			instance.transform.position = _location;
+			instance.SetText(text);
+		}
+		else
+		{
+			FloatingText instance = Instantiate(popupTextHeavy);
+
+			instance.transform.SetParent(canvas.transform, false);
+			instance.transform.position = _location;
+			instance.SetText(text);
+		}
+	}
+
+}
