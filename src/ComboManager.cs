@@ -113,7 +113,7 @@ public class ComboManager : MonoBehaviour
         {
             if ((UFE.gameMode != GameMode.MapMode) || ((UFE.gameMode == GameMode.MapMode) && !((GameConstants.MapLevelNo < 2) && ((GameConstants.getCurrentPlayer() - 16) < 3))))
             {
-                UFE.config.player1Character.currentGaugePoints += (((GameConstants.getStamina(GameConstants.getCurrentPlayer() + 1)) / 1.3f)) * Time.deltaTime;
+                UFE.config.player1Character.currentGaugePoints += (((GameConstants.getStamina(GameConstants.getCurrentPlayer())) / 1.3f)) * Time.deltaTime;
             }
         }
 

@@ -84,8 +84,8 @@ public class MainMenuListener : MonoBehaviour
 
         Debug.Log(GameConstants.getCurrentPlayer());
 
-        // The prefab path is the current player minus 15. Player 17 loads "Players/2".
-        int t = GameConstants.getCurrentPlayer() - 15;
+        // The prefab path is the current player minus 16. Player 17 loads "Players/1".
+        int t = GameConstants.getCurrentPlayer() - 16;
         Player = Instantiate(Resources.Load("Players/" + t)) as GameObject;
         Player.transform.parent = PlayerPostion.transform;
         Player.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);

@@ -18,7 +18,7 @@ public class PinUpDialogListener : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Freezes gameplay. Nothing in this class restores timeScale.
+        // Freezes gameplay until ControlsScript's PinUp or DontPinUp ends the prompt and resumes it.
         Time.timeScale = 0;
         Player1 = GameObject.Find("Player1");
         GameConstants.PinUpButtonClick = false;

@@ -73,6 +73,13 @@ public class PlayerPreviewMenuListener : MonoBehaviour
 		HeaderMenuListener.Share.updateCoins();
 		PlayerSelectionMenuListener.Share.SelectCells[PlayerSelectionMenuListener.Share.buttonNumber - 1].transform.GetChild(1).gameObject.SetActive(false);
 	}
+	public void unlockItemThroughAdd()
+	{
+		GameConstants.unlockItem("Player" + (PlayerSelectionMenuListener.Share.buttonNumber + 16));
+		buybutton.SetActive(false);
+		updatePanel.SetActive(true);
+		PlayerSelectionMenuListener.Share.SelectCells[PlayerSelectionMenuListener.Share.buttonNumber - 1].transform.GetChild(1).gameObject.SetActive(false);
+	}
 	public void addPower()
 	{
 		Debug.Log("Life:" + (GameConstants.getHealth(i + 16)));

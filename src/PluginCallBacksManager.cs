@@ -73,18 +73,18 @@ public class PluginCallBacksManager : MonoBehaviour {
 			else if (GameConstants.CharacterUnlockButton)
 			{
 				Debug.Log("..............ADD0");
-				if (!(GameConstants.isItemUnlocked("TotalAdds" + (UserProfileData.Share.buttonNumber))) && !(GameConstants.isItemUnlocked2("TotalAdds" + (UserProfileData.Share.buttonNumber), 2)))
+				if (!(GameConstants.isItemUnlocked("TotalAdds" + (PlayerSelectionMenuListener.Share.buttonNumber))) && !(GameConstants.isItemUnlocked2("TotalAdds" + (PlayerSelectionMenuListener.Share.buttonNumber), 2)))
 				{
-					GameConstants.unlockItem("TotalAdds" + (UserProfileData.Share.buttonNumber));
-					UserProfileData.Share.UpdateStatus();
+					GameConstants.unlockItem("TotalAdds" + (PlayerSelectionMenuListener.Share.buttonNumber));
+					WatchAddAlertDialogEditePlayer.Share.UpdateStatus();
 				}
 
-				else if (GameConstants.isItemUnlocked("TotalAdds" + (UserProfileData.Share.buttonNumber)))
+				else if (GameConstants.isItemUnlocked("TotalAdds" + (PlayerSelectionMenuListener.Share.buttonNumber)))
 				{
-					GameConstants.unlockItem2("TotalAdds" + (UserProfileData.Share.buttonNumber), 2);
-					UserProfileData.Share.unlockItemThroughAdd();
-					UserProfileData.Share.UpdateStatus();
-					GenericSingletonClass<AnalyticsManager>.Instance.rewarded_watch(AnalyticsManager.rewardedstate.UNLOCK_PLAYER, UserProfileData.Share.buttonNumber, -1);
+					GameConstants.unlockItem2("TotalAdds" + (PlayerSelectionMenuListener.Share.buttonNumber), 2);
+					PlayerPreviewMenuListener.Share.unlockItemThroughAdd();
+					WatchAddAlertDialogEditePlayer.Share.UpdateStatus();
+					GenericSingletonClass<AnalyticsManager>.Instance.rewarded_watch(AnalyticsManager.rewardedstate.UNLOCK_PLAYER, PlayerSelectionMenuListener.Share.buttonNumber, -1);
 				}
 				GameConstants.CharacterUnlockButton = false;
 			}

@@ -53,8 +53,8 @@ public static WatchAddAlertDialogEditePlayer Share;
 	
 	public void UpdateStatus() {
 		GameConstants.CharacterUnlockButton=false;
-		TotalAdds.value=GameConstants.getAddNumber("TotalAdds"+UserProfileData.Share.buttonNumber);
-		NumberOfAdds.text=GameConstants.getAddNumber("TotalAdds"+UserProfileData.Share.buttonNumber).ToString();
+		TotalAdds.value=GameConstants.getAddNumber("TotalAdds"+PlayerSelectionMenuListener.Share.buttonNumber);
+		NumberOfAdds.text=GameConstants.getAddNumber("TotalAdds"+PlayerSelectionMenuListener.Share.buttonNumber).ToString();
 	}
 	public void Closed() {
 		Destroy(transform.root.gameObject);

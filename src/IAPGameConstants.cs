@@ -1,0 +1,76 @@
+using UnityEngine;
+using Stores;
+
+/// <summary>
+/// In-app purchases. Each buys through the store and grants its item only once the store says
+/// it is paid.
+/// </summary>
+public static class IAPGameConstants
+{
+    const string NoAdsProduct = "no_ads";
+    const string UnlockCharactersProduct = "unlock_all_characters";
+    const string UnlockModesProduct = "unlock_all_modes";
+
+    public static void IAP_NoAds()
+    {
+        Buy(NoAdsProduct);
+    }
+
+    public static void IAP_UnlockCharacters()
+    {
+        Buy(UnlockCharactersProduct);
+    }
+
+    public static void IAP_UnlockModes()
+    {
+        Buy(UnlockModesProduct);
+    }
+
+    // Grants again every product the store says this account owns.
+    public static void IAP_RestorePurchases()
+    {
+        Store.Restore(delegate (string[] products)
+        {
+            if (products == null)
+            {
+                return;
+            }
+            foreach (string product in products)
+            {
+                Grant(product);
+            }
+        });
+    }
+
+    static void Buy(string product)
+    {
+        Store.Buy(product, delegate (bool paid)
+        {
+            if (paid)
+            {
+                Grant(product);
+            }
+        });
+    }
+
+    static void Grant(string product)
+    {
+        if (product == NoAdsProduct)
+        {
+            AdConstants.removeAds();
+            GameObject ui = GameObject.FindGameObjectWithTag("UI");
+            if (ui != null)
+            {
+                ui.GetComponent<AdController>().HideBannerAd();
+            }
+        }
+        else if (product == UnlockCharactersProduct)
+        {
+            GameConstants.SetAllPlayersUnlocked();
+        }
+        else if (product == UnlockModesProduct)
+        {
+            GameConstants.SetUnlockMode(1);
+        }
+    }
+}
