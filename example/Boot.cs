@@ -279,6 +279,7 @@ public static class Boot
         WarmUpPlayersMenuListenerBoxing warm = Prefab<WarmUpPlayersMenuListenerBoxing>(null, 4);
         warm.player1Name.transform.SetParent(Make("Name 1", warm.transform).transform, false);
         warm.player2Name.transform.SetParent(Make("Name 2", warm.transform).transform, false);
+        warm.EndTunnelPos.transform.position = new Vector3(0, 5, 200);
         Bind(warm.Button1, warm, "WarmupPlayer2Button");
         Bind(warm.Button2, warm, "StartGame");
         Hide(warm.Button1, warm.Button2);

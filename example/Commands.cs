@@ -14,7 +14,7 @@ using Object = UnityEngine.Object;
 
 public static class Commands
 {
-    static int screens, urls, ads, events;
+    static int screens, urls, ads, events, logs;
 
     // Runs one command; returns what it did, or why it could not.
     public static string Run(string line)
@@ -166,6 +166,7 @@ public static class Commands
         Asked(s, "url", Host.Opened, ref urls);
         Asked(s, "ad", Advertisement.Shown, ref ads);
         Asked(s, "event", Host.Events, ref events);
+        Asked(s, "log", Host.Log, ref logs);
         if (Host.QuitAsked)
         {
             s.AppendLine("  > quit");

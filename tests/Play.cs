@@ -34,6 +34,6 @@ public abstract class Play
 
     protected static T Live<T>() where T : Component
     {
-        return Host.All().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+        return Host.All().Select(g => g.GetComponent<T>()).LastOrDefault(c => c != null);
     }
 }

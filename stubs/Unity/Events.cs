@@ -14,16 +14,14 @@ public delegate void UnityAction<T0>(T0 arg0);
 [Serializable]
 public class PersistentCall
 {
-	[SerializeField] internal Object m_Target, m_ObjectArgument;
-	[SerializeField] internal string m_MethodName, m_StringArgument;
-	[SerializeField] internal int m_Kind, m_IntArgument;
-	[SerializeField] internal float m_FloatArgument;
-	[SerializeField] internal bool m_BoolArgument;
+	[SerializeField] internal Object m_Target, m_Object;
+	[SerializeField] internal string m_Method, m_Value;
+	[SerializeField] internal int m_Kind;
 
 	// Kinds: 0 the event's own argument, 1 Object, 2 int, 3 float, 4 string, 5 bool.
 	internal object Argument => m_Kind switch
 	{
-		1 => m_ObjectArgument, 2 => m_IntArgument, 3 => m_FloatArgument, 4 => m_StringArgument, 5 => m_BoolArgument, _ => null
+		1 => m_Object, 2 => int.Parse(m_Value), 3 => float.Parse(m_Value, CultureInfo.InvariantCulture), 4 => m_Value, 5 => bool.Parse(m_Value), _ => null
 	};
 }
 
@@ -35,26 +33,18 @@ public abstract class UnityEventBase
 
 	public int GetPersistentEventCount() => m_Calls.Count;
 	public Object GetPersistentTarget(int index) => m_Calls[index].m_Target;
-	public string GetPersistentMethodName(int index) => m_Calls[index].m_MethodName;
+	public string GetPersistentMethodName(int index) => m_Calls[index].m_Method;
 	public void RemoveAllListeners() => listeners.Clear();
 	protected void Add(Delegate d) => listeners.Add(d);
 	protected void Remove(Delegate d) => listeners.Remove(d);
 
 	internal void Bind(Object target, string method, bool fixedArg, object arg)
 	{
-		var c = new PersistentCall { m_Target = target, m_MethodName = method };
-		if (fixedArg)
-		{
-			c.m_Kind = arg switch { null or Object => 1, int => 2, float or double => 3, string => 4, bool => 5, _ => -1 };
-			if (c.m_Kind < 0)
-				throw new ArgumentException("A bound argument is an int, float, string, bool or Object, not " + arg.GetType());
-			c.m_ObjectArgument = arg as Object;
-			c.m_IntArgument = arg is int i ? i : 0;
-			c.m_FloatArgument = arg is float || arg is double ? System.Convert.ToSingle(arg) : 0f;
-			c.m_StringArgument = arg as string;
-			c.m_BoolArgument = arg is bool b && b;
-		}
-		m_Calls.Add(c);
+		int kind = !fixedArg ? 0 : arg switch { null or Object => 1, int => 2, float or double => 3, string => 4, bool => 5, _ => -1 };
+		if (kind < 0)
+			throw new ArgumentException("A bound argument is an int, float, string, bool or Object, not " + arg.GetType());
+		m_Calls.Add(new PersistentCall { m_Target = target, m_Method = method, m_Kind = kind, m_Object = arg as Object,
+			m_Value = kind > 1 ? System.Convert.ToString(arg is double d ? (float)d : arg, CultureInfo.InvariantCulture) : null });
 	}
 
 	// Persistent calls first (skipping destroyed targets), then runtime listeners, as Unity orders them.
@@ -67,8 +57,8 @@ public abstract class UnityEventBase
 				if (c.m_Target != null)
 				{
 					object[] pass = c.m_Kind == 0 ? args : new[] { c.Argument };
-					MethodInfo m = Method(c.m_Target.GetType(), c.m_MethodName, pass)
-						?? throw new MissingMethodException(c.m_Target.GetType().Name, c.m_MethodName);
+					MethodInfo m = Method(c.m_Target.GetType(), c.m_Method, pass)
+						?? throw new MissingMethodException(c.m_Target.GetType().Name, c.m_Method);
 					ParameterInfo[] ps = m.GetParameters();
 					var actual = new object[ps.Length];
 					for (int i = 0; i < ps.Length; i++)

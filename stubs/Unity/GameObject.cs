@@ -120,9 +120,9 @@ public sealed class GameObject : Object
 		return default;
 	}
 
-	public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-	public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-	public void SendMessage(string methodName, object value, SendMessageOptions options)
+	public void SendMessage(string methodName) => SendMessage(methodName, null);
+	// To every script on the object that has the method (with or without the value); an error if none has.
+	public void SendMessage(string methodName, object value)
 	{
 		bool any = false;
 		foreach (Component c in comps.ToArray())
@@ -135,7 +135,7 @@ public sealed class GameObject : Object
 				Eng.Call(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
 			}
 		}
-		if (!any && options == SendMessageOptions.RequireReceiver)
+		if (!any)
 			Debug.LogError("SendMessage " + methodName + " has no receiver!");
 	}
 
@@ -174,10 +174,7 @@ public class Component : Object
 	public T GetComponent<T>() => go.GetComponent<T>();
 	public Component GetComponent(Type type) => go.GetComponent(type);
 	public T[] GetComponents<T>() => go.GetComponents<T>();
-	public Component[] GetComponents(Type type) => go.GetComponents(type);
 	public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 	public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 	public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
-	public void SendMessage(string methodName) => go.SendMessage(methodName);
-	public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
 }

@@ -13,7 +13,6 @@ public static class Mathf
 	public static float Sqrt(float f) => (float)Math.Sqrt(f);
 	public static float Pow(float f, float p) => (float)Math.Pow(f, p);
 	public static float Abs(float f) => Math.Abs(f);
-	public static float Min(float a, float b) => a < b ? a : b;
 	public static float Max(float a, float b) => a > b ? a : b;
 	public static int Max(int a, int b) => a > b ? a : b;
 	public static float Round(float f) => (float)Math.Round(f);
@@ -30,7 +29,7 @@ public static class Mathf
 		return d > 180f ? d - 360f : d;
 	}
 	public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
-	internal static string S(float f, string format = "F2") => f.ToString(format, CultureInfo.InvariantCulture);
+	internal static string S(float f) => f.ToString("F2", CultureInfo.InvariantCulture);
 }
 
 [Serializable]
@@ -40,15 +39,8 @@ public struct Vector2
 	public Vector2(float x, float y) { this.x = x; this.y = y; }
 	public static Vector2 zero => new Vector2(0, 0);
 	public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-	public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-	public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-	public static bool operator ==(Vector2 a, Vector2 b) => ((Vector3)a - (Vector3)b).sqrMagnitude < 9.99999944E-11f;
-	public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 	public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 	public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-	public override bool Equals(object o) => o is Vector2 v && x == v.x && y == v.y;
-	public override int GetHashCode() => HashCode.Combine(x, y);
-	public override string ToString() => "(" + Mathf.S(x) + ", " + Mathf.S(y) + ")";
 }
 
 [Serializable]
@@ -112,7 +104,6 @@ public struct Quaternion
 			return new Vector3(Wrap(Math.Asin(Mathf.Clamp(-m12, -1f, 1f))), Wrap(lockY ? Math.Atan2(-m20, m00) : Math.Atan2(m02, m22)),
 				Wrap(lockY ? 0 : Math.Atan2(m10, m11)));
 		}
-		set { this = Euler(value); }
 	}
 	static float Wrap(double radians)
 	{
@@ -159,7 +150,6 @@ public struct Color
 	public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 	public static Color white => new Color(1, 1, 1);
 	public static Color black => new Color(0, 0, 0);
-	public override string ToString() => "RGBA(" + Mathf.S(r, "F3") + ", " + Mathf.S(g, "F3") + ", " + Mathf.S(b, "F3") + ", " + Mathf.S(a, "F3") + ")";
 }
 
 [Serializable]

@@ -117,10 +117,7 @@ public enum KeyCode
 	Return = 13,
 	Escape = 27,
 	Space = 32,
-	UpArrow = 273,
-	DownArrow = 274,
-	RightArrow = 275,
-	LeftArrow = 276
+	UpArrow = 273
 }
 
 public static class Application
@@ -133,12 +130,6 @@ public static class Screen
 {
 	public static int width => 1280;
 	public static int height => 720;
-}
-
-public enum SendMessageOptions
-{
-	RequireReceiver = 0,
-	DontRequireReceiver = 1
 }
 
 [AttributeUsage(AttributeTargets.Field)]

@@ -61,9 +61,16 @@ public class MonoBehaviour : Behaviour
 	public Coroutine StartCoroutine(string methodName, object value)
 	{
 		MethodInfo m = Eng.Find(GetType(), methodName, 1) ?? Eng.Find(GetType(), methodName, 0);
-		if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+		if (m == null)
 		{
 			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+			return null;
+		}
+		// A method that is no coroutine is simply called.
+		if (!typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+		{
+			if (Eng.CanRun(this))
+				Eng.Call(this, m, m.GetParameters().Length == 1 ? new[] { value } : null);
 			return null;
 		}
 		Coroutine co = Eng.CanRun(this) ? StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null)) : StartCoroutine((IEnumerator)null);
