@@ -31,12 +31,26 @@ namespace UnityEngine.Advertisements
 			return Ready;
 		}
 
+		// The ad plays over the game and reports its end on the next frame.
 		public static void Show(string placement, ShowOptions options = null)
 		{
 			if (Ready) Shown.Add(placement);
 			if (options != null && options.resultCallback != null)
 			{
-				options.resultCallback(Ready ? ShowResult.Finished : ShowResult.Failed);
+				GameObject ad = new GameObject("Ad");
+				Object.DontDestroyOnLoad(ad);
+				ad.AddComponent<Playing>().end = delegate { options.resultCallback(Ready ? ShowResult.Finished : ShowResult.Failed); };
+			}
+		}
+
+		class Playing : MonoBehaviour
+		{
+			public Action end;
+
+			void Update()
+			{
+				Destroy(gameObject);
+				end();
 			}
 		}
 

@@ -136,7 +136,7 @@ public class Renderer : Component
 
 public class Collider : Component
 {
-	public bool enabled = true, isTrigger;
+	public bool enabled = true;
 }
 
 public class Collision

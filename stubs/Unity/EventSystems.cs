@@ -13,22 +13,14 @@ public abstract class UIBehaviour : MonoBehaviour
 
 public class BaseEventData
 {
-	readonly EventSystem system;
-	public BaseEventData(EventSystem eventSystem) { system = eventSystem; }
-	public GameObject selectedObject { get => system?.currentSelectedGameObject; set => system?.SetSelectedGameObject(value, this); }
-}
-
-public struct RaycastResult
-{
-	public GameObject gameObject;
+	public BaseEventData(EventSystem eventSystem) { }
 }
 
 public class PointerEventData : BaseEventData
 {
 	public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-	public Vector2 position, delta;
-	public GameObject pointerEnter, pointerPress, pointerDrag;
-	public RaycastResult pointerCurrentRaycast;
+	public Vector2 position;
+	public GameObject pointerDrag;
 }
 
 public interface IEventSystemHandler { }

@@ -17,7 +17,6 @@ public class Transform : Component, IEnumerable
 	public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
 	public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value.normalized; }
 	public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-	public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 	public Vector3 position
 	{
 		get => parentT != null ? parentT.TransformPoint(m_LocalPosition) : m_LocalPosition;
