@@ -148,11 +148,17 @@ public sealed class GUILayoutOption
 {
 }
 
-// Immediate-mode GUI draws nothing here, and no button is ever pressed.
+// Immediate-mode GUI draws nothing here; a button is pressed only when the host clicks its text.
 public static class GUILayout
 {
 	public static void Label(string text, params GUILayoutOption[] options) { }
-	public static bool Button(string text, params GUILayoutOption[] options) => false;
+	public static bool Button(string text, params GUILayoutOption[] options)
+	{
+		bool pressed = text == Host.Clicked;
+		if (pressed)
+			Host.Clicked = null;
+		return pressed;
+	}
 	public static void BeginHorizontal(params GUILayoutOption[] options) { }
 	public static void EndHorizontal() { }
 }

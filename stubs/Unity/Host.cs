@@ -11,6 +11,8 @@ public static class Host
 	public static float FrameTime = 0.02f;
 	public static List<string> Opened = new(), Events = new(), ScenesLoaded = new(), Log = new();
 	public static bool QuitAsked;
+	// The GUILayout button with this text is pressed at the next OnGUI.
+	public static string Clicked;
 
 	// Destroys every live object at once; clears assets, PlayerPrefs, time, input, records, Random's seed,
 	// coroutines and Invokes.
@@ -26,6 +28,7 @@ public static class Host
 		foreach (List<string> list in new[] { Opened, Events, ScenesLoaded, Log })
 			list?.Clear();
 		QuitAsked = false;
+		Clicked = null;
 	}
 
 	public static void Step() => Eng.Step();
