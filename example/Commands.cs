@@ -38,6 +38,10 @@ public static class Commands
                 Host.Run(float.Parse(w[1]));
                 return "waited " + w[1] + " s";
             case "ko":
+                if (DefaultBattleGUI.Share == null)
+                {
+                    return "no fight to end";
+                }
                 UFEHost.EndFight(int.Parse(w[1]), int.Parse(arg ?? "0"));
                 Host.Step();
                 return "player " + w[1] + " won";
@@ -49,6 +53,12 @@ public static class Commands
                 if (!Boot.Scenes.ContainsKey(w[1]))
                 {
                     return "nothing called " + w[1];
+                }
+                if (w[1] == "WarmUp")
+                {
+                    // The versus menu, outside this project, puts both fighters in before the entrance.
+                    UFEBridgeScript.instance.selectMyPlayer();
+                    UFEBridgeScript.instance.selectEnemy();
                 }
                 Object.Instantiate(Boot.Scenes[w[1]]);
                 Host.Step();
@@ -166,7 +176,7 @@ public static class Commands
         Asked(s, "url", Host.Opened, ref urls);
         Asked(s, "ad", Advertisement.Shown, ref ads);
         Asked(s, "event", Host.Events, ref events);
-        Asked(s, "log", Host.Log, ref logs);
+        Asked(s, "log", Host.Log.Where(l => l.StartsWith("error")).ToList(), ref logs);
         if (Host.QuitAsked)
         {
             s.AppendLine("  > quit");

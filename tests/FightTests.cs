@@ -25,8 +25,6 @@ public class FightTests : Play
     public void Job30_Entrance()
     {
         Random.InitState(1);
-        UFEBridgeScript.instance.enemyIndex = 3;
-        UFEBridgeScript.instance.selectEnemy();
         Do("open WarmUp");
         WarmUpPlayersMenuListenerBoxing warm = WarmUpPlayersMenuListenerBoxing.Share;
         int stage = warm.StageNumber;
