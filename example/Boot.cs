@@ -353,7 +353,7 @@ public static class Boot
         return script;
     }
 
-    public static void Fill(MonoBehaviour script, Transform parent, int size = 0)
+    static void Fill(MonoBehaviour script, Transform parent, int size = 0)
     {
         made.Add(script);
         foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
