@@ -50,6 +50,13 @@ public static class Commands
             case "drag":
                 return Drag(w[1], arg);
             case "open":
+                if (w[1] == "Pause")
+                {
+                    // The battle GUI's pause button, the engine's own.
+                    UFE.PauseGame(true);
+                    Host.Step();
+                    return "paused";
+                }
                 if (!Boot.Scenes.ContainsKey(w[1]))
                 {
                     return "nothing called " + w[1];

@@ -177,8 +177,7 @@ public class FightTests : Play
     public void Job36_Pause()
     {
         Fight();
-        UFE.PauseGame(true);
-        Host.Step();
+        Do("open Pause");
         GameObject hud = GameObject.FindGameObjectWithTag("HUD");
         Assert.Null(hud);
         Do("tap DefaultPauseScreen.ResumeGame");
