@@ -23,11 +23,12 @@ public class MainMenuTests : Play
 
         PlayerPrefs.SetInt("NO_ADS", 1);
         Do("tap MainMenuListener.PressStats");
-        EpisodeBack();
+        OpenMainMenu();
         Assert.False(MainMenuListener.Share.DisableAdButton.activeSelf);
     }
 
-    static void EpisodeBack()
+    // The stats menu, outside this project, goes back to the main menu.
+    static void OpenMainMenu()
     {
         Object.Instantiate(Resources.Load("Menus/MainMenu"));
         Host.Step();
