@@ -12,8 +12,8 @@ using Object = UnityEngine.Object;
 
 public static class Boot
 {
-    // Templates that no script loads by path: what a screen or scene outside this project opens.
-    public static Dictionary<string, GameObject> Scenes = new Dictionary<string, GameObject>();
+    // What a screen, scene or the engine outside this project opens, by name.
+    public static Dictionary<string, Action> Opens = new Dictionary<string, Action>();
 
     static readonly Assembly game = typeof(MainMenuListener).Assembly;
     static Dictionary<FieldInfo, object> firstStatics;
@@ -27,7 +27,7 @@ public static class Boot
         UFEHost.Reset();
         Advertisement.Reset();
         FreshStatics();
-        Scenes.Clear();
+        Opens.Clear();
         UFE.config = Config();
         using (Host.Assets())
         {
@@ -169,12 +169,26 @@ public static class Boot
             Bind(rating.stars[i], rating, "starButtonClicked", rating.stars[i]);
         }
         Bind(rating.OkButton, rating, "okClicked");
-        Scenes["NoVideoAlertDialog"] = Prefab<NoVideoAlertDialogManager>(null).gameObject;
+        Opening("NoVideoAlertDialog", Prefab<NoVideoAlertDialogManager>(null).gameObject);
 
         Screens();
-        Scenes["WarmUp"] = WarmUp();
+        GameObject warmUp = WarmUp();
+        Opens["WarmUp"] = () =>
+        {
+            // The versus menu puts both fighters in before the entrance.
+            UFEBridgeScript.instance.selectMyPlayer();
+            UFEBridgeScript.instance.selectEnemy();
+            Object.Instantiate(warmUp);
+        };
+        // The battle GUI's pause button, the engine's own.
+        Opens["Pause"] = () => UFE.PauseGame(true);
         UFEHost.Templates["Battle"] = Battle();
-        Scenes["Demo"] = Prefab<DemoSceneRun>(null).gameObject;
+        Opening("Demo", Prefab<DemoSceneRun>(null).gameObject);
+    }
+
+    static void Opening(string name, GameObject template)
+    {
+        Opens[name] = () => Object.Instantiate(template);
     }
 
     static void PlayerSelection()
@@ -335,7 +349,7 @@ public static class Boot
         UFEHost.Templates["Pause"] = Prefab<DefaultPauseScreen>(null).gameObject;
         PinUpDialogListener pin = Prefab<PinUpDialogListener>(null);
         pin.fillImg.AddComponent<Image>().fillAmount = 1;
-        Scenes["PinUpDialog"] = pin.gameObject;
+        Opening("PinUpDialog", pin.gameObject);
         return gui.gameObject;
     }
 
@@ -363,7 +377,7 @@ public static class Boot
                 continue;
             }
             Type t = f.FieldType;
-            if (t.IsArray && Part(t.GetElementType(), "probe", null) != null)
+            if (t.IsArray && typeof(Object).IsAssignableFrom(t.GetElementType()) && t.GetElementType().Assembly != game)
             {
                 Array items = Array.CreateInstance(t.GetElementType(), size);
                 for (int i = 0; i < size; i++)
@@ -412,10 +426,6 @@ public static class Boot
 
     static object Part(Type t, string name, Transform parent)
     {
-        if (parent == null)
-        {
-            return typeof(Object).IsAssignableFrom(t) && t.Assembly != game ? t : null;
-        }
         if (t == typeof(GameObject))
         {
             return Make(name, parent);

@@ -50,24 +50,11 @@ public static class Commands
             case "drag":
                 return Drag(w[1], arg);
             case "open":
-                if (w[1] == "Pause")
-                {
-                    // The battle GUI's pause button, the engine's own.
-                    UFE.PauseGame(true);
-                    Host.Step();
-                    return "paused";
-                }
-                if (!Boot.Scenes.ContainsKey(w[1]))
+                if (!Boot.Opens.TryGetValue(w[1], out Action open))
                 {
                     return "nothing called " + w[1];
                 }
-                if (w[1] == "WarmUp")
-                {
-                    // The versus menu, outside this project, puts both fighters in before the entrance.
-                    UFEBridgeScript.instance.selectMyPlayer();
-                    UFEBridgeScript.instance.selectEnemy();
-                }
-                Object.Instantiate(Boot.Scenes[w[1]]);
+                open();
                 Host.Step();
                 return "opened " + w[1];
             default:
