@@ -17,8 +17,6 @@ public static class Boot
 
     static readonly Assembly game = typeof(MainMenuListener).Assembly;
     static Dictionary<FieldInfo, object> firstStatics;
-    static readonly string[] messages = { "Awake", "Start", "Update", "LateUpdate", "FixedUpdate", "OnEnable", "OnDisable", "OnDestroy", "OnGUI", "OnShow", "OnHide", "DoFixedUpdate" };
-    static readonly List<MonoBehaviour> made = new List<MonoBehaviour>();
 
     // A new play session: fresh engine and game statics, the boot scene, the main menu open.
     public static void Start()
@@ -31,9 +29,7 @@ public static class Boot
         UFE.config = Config();
         using (Host.Assets())
         {
-            made.Clear();
             Templates();
-            Handlers();
         }
         Scene();
         Object.Instantiate(Resources.Load("Menus/MainMenu"));
@@ -129,6 +125,11 @@ public static class Boot
         main.PlayButton.AddComponent<Animator>();
         Hide(main.settingsCanvas, main.TutorialImage, main.arrow);
         Bind(main.settingsCanvas, main, "Menu");
+        Bind(main.PlayButton, main, "PressPlay");
+        Bind(main.DisableAdButton, main, "AdsBlock");
+        Buttons(main, "exitButton", "quickStartButtonClicked", "GoToCareerModeScreen", "editPlayerButtonClicked", "settingButtonClicked", "clearAllClicked",
+            "RateUsButtonClicked", "moreGames", "YoutubeLink", "FacebookLink", "WatchVideoAdsClicked", "multiEnemiesButtonClicked", "Settings", "PressStats",
+            "RestorePurchase", "CoinsVideoClicked");
         UFEHost.Templates["MainMenu"] = main.gameObject;
 
         EpisodeMenuScript episode = Prefab<EpisodeMenuScript>("Menus/EpisodeMenu");
@@ -138,6 +139,8 @@ public static class Boot
         episode.remainingTime.gameObject.AddComponent<Animator>();
         episode.PlayButton.AddComponent<Animator>();
         Hide(episode.TutorialImage, episode.arrow);
+        Bind(episode.unlockModesBtn, episode, "UnlockAllModes2");
+        Buttons(episode, "Back", "quickStartButtonClicked", "GoToCareerModeScreen", "multiEnemiesButtonClicked", "ComingSoon");
         for (int mode = 1; mode <= 4; mode++)
         {
             Bind(Make("Mode " + mode, episode.transform), episode, "comboSelectionMenu", mode);
@@ -146,19 +149,27 @@ public static class Boot
         PlayerSelection();
         PlayerPreviewMenuListener preview = Prefab<PlayerPreviewMenuListener>("Menus/PlayerPreviewMenu");
         Bind(preview.buybutton, preview, "buy");
+        Buttons(preview, "back");
         Hide(preview.updatePanel);
         Bind(Make("Power", preview.updatePanel.transform), preview, "addPower");
         Bind(Make("Stamina", preview.updatePanel.transform), preview, "addStamina");
-        Prefab<WatchAddAlertDialogEditePlayer>("SubMenus/UnlockCharacterDialog").TotalAdds.maxValue = 2;
+        WatchAddAlertDialogEditePlayer unlock = Prefab<WatchAddAlertDialogEditePlayer>("SubMenus/UnlockCharacterDialog");
+        unlock.TotalAdds.maxValue = 2;
+        Bind(unlock.DisableAdButton, unlock, "AdsBlock");
+        Buttons(unlock, "UnlockPlayerWithAdds", "UnlockPlayerWithCoins", "Closed");
 
         AlertDialogManager alert = Prefab<AlertDialogManager>("SubMenus/AlertDialog");
         Bind(alert.closeButton, alert, "closeButtonClicked");
         Hide(alert.coinSound);
+        Buttons(alert, "okButtonClicked");
         CoinsVideoDialogManager coinsVideo = Prefab<CoinsVideoDialogManager>("SubMenus/CoinsVideoDialog");
         Bind(coinsVideo.closeButton, coinsVideo, "closeButtonClicked");
-        Prefab<CoinsAlertDialog>("SubMenus/CoinsAlertDialog");
+        Buttons(coinsVideo, "okButtonClicked", "WatchVideoAdsClicked");
+        Buttons(Prefab<CoinsAlertDialog>("SubMenus/CoinsAlertDialog"), "okButtonClicked");
         KnockoutManager knockout = Prefab<KnockoutManager>("SubMenus/KnockoutEndSummary");
-        Fill(knockout.gameObject.AddComponent<KnockoutSummaryManager>(), knockout.transform);
+        KnockoutSummaryManager summary = knockout.gameObject.AddComponent<KnockoutSummaryManager>();
+        Fill(summary, knockout.transform);
+        Buttons(summary, "okButtonClicked");
         Bind(knockout.nextLevelBtn, knockout, "playNextLevelBtnClicked");
         Bind(knockout.quitBtn, knockout, "quitBtnClicked");
         GiveStarDialogManager rating = Prefab<GiveStarDialogManager>("SubMenus/5StarRatingDialog", 5);
@@ -169,7 +180,10 @@ public static class Boot
             Bind(rating.stars[i], rating, "starButtonClicked", rating.stars[i]);
         }
         Bind(rating.OkButton, rating, "okClicked");
-        Opening("NoVideoAlertDialog", Prefab<NoVideoAlertDialogManager>(null).gameObject);
+        Buttons(rating, "exitButtonClicked");
+        NoVideoAlertDialogManager noVideo = Prefab<NoVideoAlertDialogManager>(null);
+        Buttons(noVideo, "okButtonClicked");
+        Opening("NoVideoAlertDialog", noVideo.gameObject);
 
         Screens();
         GameObject warmUp = WarmUp();
@@ -183,7 +197,9 @@ public static class Boot
         // The battle GUI's pause button, the engine's own.
         Opens["Pause"] = () => UFE.PauseGame(true);
         UFEHost.Templates["Battle"] = Battle();
-        Opening("Demo", Prefab<DemoSceneRun>(null).gameObject);
+        DemoSceneRun demo = Prefab<DemoSceneRun>(null);
+        Buttons(demo, "MainMenu", "SideMenu", "VSMenu", "YouWon", "Reset");
+        Opening("Demo", demo.gameObject);
     }
 
     static void Opening(string name, GameObject template)
@@ -210,7 +226,8 @@ public static class Boot
         select.scrolRect = Make("Scroll", select.transform).AddComponent<ScrollRect>();
         Bind(select.DoneButton, select, "DoneButtonClicked");
         Bind(select.backButton, select, "back");
-        Bind(select.unlockAllBtn, select, "UnlockAllPlayersButton");
+        Bind(select.unlockAllBtn, select, "UnlockAllPlayersButtonByinApp");
+        Buttons(select, "RightScrollClicked", "LeftScrollClicked");
         Hide(select.TutorialImage, select.DoneButton, select.backButton);
         select.TutorialImage.name = "tutorialMask";
     }
@@ -248,16 +265,15 @@ public static class Boot
         {
             UFEHost.Templates[blank] = Make(blank + "Screen");
         }
-        UFEHost.Templates["LoadingBattle"] = Prefab<LoadingBattleScreen>(null).gameObject;
-        UFEHost.Templates["Intro"] = Prefab<IntroScreen>(null).gameObject;
-        UFEHost.Templates["Credits"] = Prefab<CreditsScreen>(null).gameObject;
-        UFEHost.Templates["ConnectionLost"] = Prefab<ConnectionLostScreen>(null).gameObject;
-        UFEHost.Templates["StoryMode"] = Prefab<StoryModeScreen>(null).gameObject;
-        UFEHost.Templates["StoryModeContinue"] = Prefab<StoryModeContinueScreen>(null).gameObject;
-        DefaultVersusModeScreen versus = Prefab<DefaultVersusModeScreen>(null);
+        Screen<LoadingBattleScreen>("LoadingBattle", "StartBattle");
+        Screen<IntroScreen>("Intro", "GoToMainMenu");
+        Screen<CreditsScreen>("Credits", "GoToMainMenuScreen");
+        Screen<ConnectionLostScreen>("ConnectionLost", "GoToMainMenu", "GoToNetworkGameScreen");
+        Screen<StoryModeScreen>("StoryMode", "GoToNextScreen");
+        Screen<StoryModeContinueScreen>("StoryModeContinue", "RepeatBattle", "GoToGameOverScreen");
+        DefaultVersusModeScreen versus = Screen<DefaultVersusModeScreen>("VersusMode");
         Make("Fight", versus.transform).AddComponent<Button>();
-        Make("Back", versus.transform).AddComponent<Button>();
-        UFEHost.Templates["VersusMode"] = versus.gameObject;
+        Bind(Make("Back", versus.transform), versus, "GoToMainMenu");
 
         DefaultVersusModeAfterBattleScreen after = Prefab<DefaultVersusModeAfterBattleScreen>(null, 3);
         Hide(after.replayButton, after.starsSpawner);
@@ -282,6 +298,9 @@ public static class Boot
         Bind(after.nextBattleButton, after, "NextBattle");
         Bind(after.repeatBattleButton, after, "RepeatBattle");
         Bind(after.mainMenuButton, after, "GoToMainMenu");
+        Bind(after.DisableAdButton, after, "AdsBlock");
+        Buttons(after, "RateUsButtonClicked", "GoToCharacterSelectionScreen", "GoToStageSelectionScreen");
+        after.coinLabel.text = after.multipleCoinLabel.text = after.tripleCoins.text = "0";
         after.nextBattleButton.transform.SetParent(after.MainButtons.transform, false);
         after.repeatBattleButton.transform.SetParent(after.MainButtons.transform, false);
         after.mainMenuButton.transform.SetParent(after.MainButtons.transform, false);
@@ -335,19 +354,26 @@ public static class Boot
         manager.BasicButtons = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
-            manager.BasicButtons[i] = Make("Button" + i, root, i >= 1 && i <= 4 ? "Button" + i : null);
+            manager.BasicButtons[i] = Make("Button" + i, root, i >= 1 && i <= 4 ? "Button" + i : i == 5 ? "pauseButton" : null);
             Make("Glow", manager.BasicButtons[i].transform);
         }
         Make("Glow", manager.Block.transform);
-        Make("joystick", root, "joystick");
+        GameObject joystick = Make("joystick", root, "joystick");
+        foreach (string part in new[] { "Base", "Stick", "Hint" })
+        {
+            Make(part, joystick.transform);
+        }
         manager.Player = fighters[0];
         manager.Opponent = fighters[1];
         GameObject effects = Make("Effects", root);
         InGameEffectsMenuManager blood = effects.AddComponent<InGameEffectsMenuManager>();
         Fill(blood, effects.transform);
         Hide(blood.ownPlayerBlood, blood.opponentPlayerBlood, blood.ownPlayerLowPowerBlood);
-        UFEHost.Templates["Pause"] = Prefab<DefaultPauseScreen>(null).gameObject;
+        DefaultPauseScreen pause = Prefab<DefaultPauseScreen>(null);
+        Buttons(pause, "ResumeGame", "RestartGame", "GoToMainMenu");
+        UFEHost.Templates["Pause"] = pause.gameObject;
         PinUpDialogListener pin = Prefab<PinUpDialogListener>(null);
+        Buttons(pin, "StandUp", "CloseButton");
         pin.fillImg.AddComponent<Image>().fillAmount = 1;
         Opening("PinUpDialog", pin.gameObject);
         return gui.gameObject;
@@ -369,7 +395,6 @@ public static class Boot
 
     static void Fill(MonoBehaviour script, Transform parent, int size = 0)
     {
-        made.Add(script);
         foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             if (f.DeclaringType.Assembly != game || f.GetValue(script) is Object o && o != null)
@@ -392,33 +417,6 @@ public static class Boot
                 if (part != null)
                 {
                     f.SetValue(script, part);
-                }
-            }
-        }
-    }
-
-    // Every other public handler of a prefab's scripts gets a button of its own.
-    static void Handlers()
-    {
-        foreach (MonoBehaviour script in made)
-        {
-            HashSet<string> bound = new HashSet<string>();
-            foreach (Button b in script.transform.root.GetComponentsInChildren<Button>(true))
-            {
-                for (int i = 0; i < b.onClick.GetPersistentEventCount(); i++)
-                {
-                    if (b.onClick.GetPersistentTarget(i) == script)
-                    {
-                        bound.Add(b.onClick.GetPersistentMethodName(i));
-                    }
-                }
-            }
-            foreach (MethodInfo m in script.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
-            {
-                if (m.DeclaringType.Assembly == game && m.ReturnType == typeof(void) && m.GetParameters().Length == 0
-                    && !m.IsSpecialName && !messages.Contains(m.Name) && bound.Add(m.Name))
-                {
-                    Bind(Make(m.Name, script.transform), script, m.Name);
                 }
             }
         }
@@ -467,6 +465,25 @@ public static class Boot
         {
             go.SetActive(false);
         }
+    }
+
+    // Buttons of their own on the script's object, one for each of those handlers.
+    static void Buttons(MonoBehaviour script, params string[] handlers)
+    {
+        foreach (string handler in handlers)
+        {
+            Bind(Make(handler, script.transform), script, handler);
+        }
+    }
+
+    // An engine screen's template with its buttons; `open` shows it as the engine shows one.
+    static T Screen<T>(string name, params string[] handlers) where T : UFEScreen
+    {
+        T screen = Prefab<T>(null);
+        Buttons(screen, handlers);
+        UFEHost.Templates[name] = screen.gameObject;
+        Opens[name] = () => UFEHost.Show(name);
+        return screen;
     }
 
     // The button on that object calls the handler, as bound in the prefab.

@@ -43,12 +43,20 @@ public static class Commands
                     return "no fight to end";
                 }
                 UFEHost.EndFight(int.Parse(w[1]), int.Parse(arg ?? "0"));
-                Host.Step();
+                do
+                {
+                    Host.Step();
+                }
+                while (Host.Starting());
                 return "player " + w[1] + " won";
             case "set":
                 return Set(w[1], arg);
             case "drag":
                 return Drag(w[1], arg);
+            case "key":
+                Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]));
+                Host.Step();
+                return "pressed " + w[1];
             case "open":
                 if (!Boot.Opens.TryGetValue(w[1], out Action open))
                 {
@@ -58,7 +66,7 @@ public static class Commands
                 Host.Step();
                 return "opened " + w[1];
             default:
-                return "commands: tap, wait, ko, set, drag, open, quit";
+                return "commands: tap, wait, ko, set, drag, open, key, quit";
         }
     }
 
@@ -98,12 +106,13 @@ public static class Commands
     }
 
     // What a screen or engine part outside this project would have set: a static field, or a
-    // field of the live component of that class.
+    // field of the newest live component of that class.
     static string Set(string name, string value)
     {
         string[] parts = name.Split('.');
         Type type = typeof(MainMenuListener).Assembly.GetType(parts[0]) ?? typeof(UFE).Assembly.GetType(parts[0])
-            ?? typeof(UFE).Assembly.GetType("UnityEngine." + parts[0]) ?? typeof(UFE).Assembly.GetType("UnityEngine.UI." + parts[0]);
+            ?? typeof(UFE).Assembly.GetType("UnityEngine." + parts[0]) ?? typeof(UFE).Assembly.GetType("UnityEngine.UI." + parts[0])
+            ?? typeof(UFE).Assembly.GetType("UnityEngine.Advertisements." + parts[0]);
         FieldInfo field = type?.GetField(parts[1]);
         PropertyInfo property = type?.GetProperty(parts[1]);
         Type kind = field?.FieldType ?? property?.PropertyType;
@@ -114,7 +123,7 @@ public static class Commands
         object target = null;
         if (!(field?.IsStatic ?? property.GetGetMethod().IsStatic))
         {
-            target = Host.All().SelectMany(g => g.GetComponents(type)).FirstOrDefault();
+            target = Host.All().SelectMany(g => g.GetComponents(type)).LastOrDefault();
             if (target == null)
             {
                 return "no live " + parts[0];

@@ -402,6 +402,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
                 nextBattleButton.SetActive(false);
                 GameConstants.MatchesLost = GameConstants.getMatchesLost() + 1;
                 GameConstants.setMatchesLost(GameConstants.MatchesLost);
+                MainButtons.SetActive(true);
                 instruction.text = "You lost, better luck next time!";
             }
         }

@@ -15,8 +15,10 @@ public class DragAndDropPlayerCell : MonoBehaviour, IDropHandler
         DragAndDropPlayerCell source = DragAndDropPlayer.sourceCell;
         PlayerSelectionMenuListener menu = PlayerSelectionMenuListener.Share;
         int slot = Array.IndexOf(menu.finalCells, gameObject);
-        // Only the final cells take a drop.
-        if (item == null || source == null || source == this || slot < 0)
+        // Only the final cells take a drop, and only of a fighter that is unlocked (item "1" is
+        // fighter 17).
+        if (item == null || source == null || source == this || slot < 0
+            || !GameConstants.isItemUnlocked("Player" + (int.Parse(item.name) + 16)))
         {
             return;
         }

@@ -64,13 +64,28 @@ public static class IAPGameConstants
                 ui.GetComponent<AdController>().HideBannerAd();
             }
         }
+        // An open screen answers the unlock with its own UI; otherwise the data alone is granted.
         else if (product == UnlockCharactersProduct)
         {
-            GameConstants.SetAllPlayersUnlocked();
+            if (PlayerSelectionMenuListener.Share != null && PlayerSelectionMenuListener.Share.gameObject.activeInHierarchy)
+            {
+                PlayerSelectionMenuListener.Share.UnlockAllPlayersButton();
+            }
+            else
+            {
+                GameConstants.SetAllPlayersUnlocked();
+            }
         }
         else if (product == UnlockModesProduct)
         {
-            GameConstants.SetUnlockMode(1);
+            if (EpisodeMenuScript.Share != null && EpisodeMenuScript.Share.gameObject.activeInHierarchy)
+            {
+                EpisodeMenuScript.Share.UnlockAllModes();
+            }
+            else
+            {
+                GameConstants.SetUnlockMode(1);
+            }
         }
     }
 }

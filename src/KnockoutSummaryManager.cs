@@ -11,6 +11,7 @@ public class KnockoutSummaryManager : MonoBehaviour {
 	void Awake()
     {
         Share = this;
+        descriptionLabel.text = descriptionText;
        
 	}
     

@@ -80,14 +80,13 @@ public class AfterFightTests : Play
         UFE.gameMode = GameMode.KnockoutMode;
         UFE.StartGame();
         Do("ko 1 2");
-        Assert.Equal("WINNER !!!", KnockoutSummaryManager.descriptionText);
-        Assert.True(Shown("KnockoutEndSummary"));
+        Assert.Contains("KnockoutEndSummary: WINNER !!!", Texts());
         Assert.Equal(4, UFEGameConstants.getKnockoutMatchNumber());
 
         Boot.Start();
         UFEGameConstants.setKnockoutMatchNumber(3);
         after = End(GameMode.KnockoutMode, 2, 0);
-        Assert.Equal("KNOCKED OUT !!!", KnockoutSummaryManager.descriptionText);
+        Assert.Contains("KnockoutEndSummary: KNOCKED OUT !!!", Texts());
         Assert.Equal(0, UFEGameConstants.getKnockoutMatchNumber());
         Assert.Equal("You Got KNOCKED OUT !!!", after.instruction.text);
     }
@@ -121,6 +120,8 @@ public class AfterFightTests : Play
         Assert.Equal("You lost, better luck next time!", after.instruction.text);
         Assert.False(after.nextBattleButton.activeSelf);
         Assert.Equal(1, GameConstants.getMatchesLost());
+        Do("tap DefaultVersusModeAfterBattleScreen.GoToMainMenu");
+        Assert.Equal("MainMenu", UFEHost.Shown.Last());
     }
 
     [Fact]
@@ -183,25 +184,24 @@ public class AfterFightTests : Play
             ("LoadingBattle", "LoadingBattleScreen.StartBattle", "Battle"),
         })
         {
-            Object.Instantiate(UFEHost.Templates[screen]);
-            Do("tap " + button);
+            Do("open " + screen, "tap " + button);
             Assert.Equal(next, UFEHost.Shown.Last());
         }
         int shown = 0;
-        StoryModeScreen story = Object.Instantiate(UFEHost.Templates["StoryMode"]).GetComponent<StoryModeScreen>();
-        story.nextScreenAction = () => shown++;
+        Do("open StoryMode");
+        Live<StoryModeScreen>().nextScreenAction = () => shown++;
         Do("tap StoryModeScreen.GoToNextScreen");
         Assert.Equal(1, shown);
 
         AudioClip music = new AudioClip { name = "versus" };
-        ((DefaultVersusModeScreen)UFEHost.Templates["VersusMode"].GetComponent<DefaultVersusModeScreen>()).music = music;
-        GameObject versus = Object.Instantiate(UFEHost.Templates["VersusMode"]);
-        versus.GetComponent<DefaultVersusModeScreen>().OnShow();
-        Do("wait 0.2");
+        UFEHost.Templates["VersusMode"].GetComponent<DefaultVersusModeScreen>().music = music;
+        Do("open VersusMode", "wait 0.2");
         Assert.Same(music, UFE.music);
         Assert.Equal("Fight", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
-        Host.PressKey(KeyCode.Escape);
-        Host.Step();
+        Do("key Escape");
         Assert.Equal("MainMenu", UFEHost.Shown.Last());
+        Do("open VersusMode", "tap DefaultVersusModeScreen.GoToMainMenu");
+        Assert.Equal("MainMenu", UFEHost.Shown.Last());
+        Assert.False(Shown("DefaultVersusModeScreen"));
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Stores;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -135,11 +136,16 @@ public class EpisodeMenuTests : Play
     public void Job17_UnlockAllModesAndComingSoon()
     {
         OpenEpisodeMenu();
-        Do("tap EpisodeMenuScript.UnlockAllModes");
-        Assert.Equal(1, GameConstants.GetUnlockMode());
+        Do("tap EpisodeMenuScript.UnlockAllModes2");
+        Assert.Equal(0, GameConstants.GetUnlockMode());
+        Assert.False(Shown("AlertDialog"));
+        Store.Pays = id => true;
+        Do("tap EpisodeMenuScript.UnlockAllModes2");
         Assert.Contains("You Unlocked All Modes", Texts());
         Do("tap AlertDialogManager.okButtonClicked", "tap EpisodeMenuScript.ComingSoon");
         Assert.Contains("Coming Soon :)", Texts());
+        Do("tap AlertDialogManager.okButtonClicked", "tap EpisodeMenuScript.comboSelectionMenu 4");
+        Assert.Equal(4, GameConstants.modeId);
     }
 
     [Fact]

@@ -104,6 +104,7 @@ public class FightTests : Play
         tutorial.Player.GetComponent<ControlsScript>().currentSubState = SubStates.Blocking;
         Do("wait 4");
         Assert.False(tutorial.gameObject.activeSelf);
+        Assert.DoesNotContain(Host.Log, l => l.StartsWith("error"));
 
         Boot.Start();
         GameConstants.MapLevelNo = 4;

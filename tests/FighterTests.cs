@@ -1,4 +1,5 @@
 using System.Linq;
+using Stores;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -36,9 +37,10 @@ public class FighterTests : Play
     [Fact]
     public void Job20_ChooseTheTeam()
     {
+        GameConstants.unlockItem("Player21");
         PlayerSelectionMenuListener select = Selection();
         Assert.Equal("1", select.finalCells[0].transform.GetChild(2).name);
-        Do("drag 5 Final 1", "tap PlayerSelectionMenuListener.DoneButtonClicked");
+        Do("drag 14 Final 2", "drag 5 Final 1", "tap PlayerSelectionMenuListener.DoneButtonClicked");
         Assert.Equal(21, GameConstants.getCurrentPlayer());
         Assert.Equal(18, GameConstants.getCurrentPlayer2());
         Assert.True(Shown("MainMenu"));
@@ -55,7 +57,11 @@ public class FighterTests : Play
     {
         GameConstants.unlockItem("Player20");
         PlayerSelectionMenuListener select = Selection();
-        Do("tap PlayerSelectionMenuListener.UnlockAllPlayersButton");
+        Do("tap PlayerSelectionMenuListener.UnlockAllPlayersButtonByinApp");
+        Assert.Equal(0, GameConstants.AllPlayersUnlocked());
+        Assert.True(select.unlockAllBtn.activeSelf);
+        Store.Pays = id => true;
+        Do("tap PlayerSelectionMenuListener.UnlockAllPlayersButtonByinApp");
         Assert.False(select.locks[2].activeSelf);
         Assert.True(select.locks[3].activeSelf);
         Assert.Equal(1, GameConstants.AllPlayersUnlocked());

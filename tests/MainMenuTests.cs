@@ -59,8 +59,7 @@ public class MainMenuTests : Play
         Do("tap MainMenuListener.exitButton");
         Assert.True(Host.QuitAsked);
         Boot.Start();
-        Host.PressKey(KeyCode.Escape);
-        Host.Step();
+        Do("key Escape");
         Assert.True(Host.QuitAsked);
     }
 
@@ -134,8 +133,7 @@ public class MainMenuTests : Play
         Do("tap AlertDialogManager.okButtonClicked", "tap MainMenuListener.CoinsVideoClicked", "tap CoinsVideoDialogManager.WatchVideoAdsClicked");
         Assert.Equal(200, GameConstants.getCoins());
 
-        Advertisement.Ready = false;
-        Do("tap AlertDialogManager.okButtonClicked", "tap MainMenuListener.WatchVideoAdsClicked");
+        Do("set Advertisement.Ready false", "tap AlertDialogManager.okButtonClicked", "tap MainMenuListener.WatchVideoAdsClicked");
         Assert.Equal(200, GameConstants.getCoins());
         Assert.Contains("No Video Available ", Texts());
     }

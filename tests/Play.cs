@@ -1,5 +1,6 @@
 // What every test shares: a new play session and the player's commands, as the example runs them.
 using System.Linq;
+using Stores;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,6 +12,7 @@ public abstract class Play
     protected Play()
     {
         Boot.Start();
+        Store.Pays = id => false;
     }
 
     protected static void Do(params string[] commands)

@@ -151,7 +151,7 @@ public static class UFE
 		return null;
 	}
 
-	static GameObject Show(string name)
+	internal static GameObject Show(string name)
 	{
 		if (Array.IndexOf(overBattle, name) < 0) EndBattle();
 		return Open(name, true);

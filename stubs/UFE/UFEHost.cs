@@ -1,5 +1,5 @@
 // Not the fighting engine's API: the host's controls over the engine stand-in. The host registers
-// screen templates, reads which screens were asked for, ends a fight and resets the engine.
+// screen templates, reads which screens were asked for, shows one, ends a fight and resets the engine.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,6 +21,12 @@ public static class UFEHost
 		if (DefaultBattleGUI.Share != null) DefaultBattleGUI.Share.starsAcheived = stars;
 		UFE.GameEnds(UFE.Fighter(winner), UFE.Fighter(3 - winner));
 		UFE.StartVersusModeAfterBattleScreen();
+	}
+
+	// Shows that screen as the engine's Start…Screen call does.
+	public static void Show(string screen)
+	{
+		UFE.Show(screen);
 	}
 
 	// All engine statics back to their defaults, config excepted (the host sets UFE.config).

@@ -32,6 +32,8 @@ public static class Host
 	}
 
 	public static void Step() => Eng.Step();
+	// Whether a live script waits for its Start.
+	public static bool Starting() => Eng.behaviours.Exists(b => !b.started && Eng.Runs(b));
 	// Frames until that many unscaled seconds have passed, at least one.
 	public static void Run(float seconds)
 	{

@@ -290,7 +290,7 @@ internal static class Eng
 	}
 
 	internal static bool CanRun(MonoBehaviour b) => !b.destroyed && b.go.live && b.go.activeInHierarchy;
-	static bool Runs(MonoBehaviour b) => b.awoken && b.enabled && CanRun(b);
+	internal static bool Runs(MonoBehaviour b) => b.awoken && b.enabled && CanRun(b);
 
 	// A message is looked up by name from the most derived class up, private ones too.
 	internal static MethodInfo Find(Type type, string name, int args)
