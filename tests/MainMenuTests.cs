@@ -152,25 +152,18 @@ public class MainMenuTests : Play
     [Fact]
     public void PaidPurchasesGrantWhatTheySay()
     {
-        try
-        {
-            Store.Pays = id => true;
-            Do("tap MainMenuListener.AdsBlock");
-            Assert.False(AdConstants.shoudDisplayAds());
-            Assert.Equal("banner hidden", Advertisement.Shown.Last());
-            IAPGameConstants.IAP_UnlockCharacters();
-            Assert.True(GameConstants.isItemUnlocked("Player30"));
-            IAPGameConstants.IAP_UnlockModes();
-            Assert.Equal(1, GameConstants.GetUnlockMode());
-            PlayerPrefs.DeleteAll();
-            IAPGameConstants.IAP_RestorePurchases();
-            Assert.False(AdConstants.shoudDisplayAds());
-            Assert.Equal(1, GameConstants.GetUnlockMode());
-        }
-        finally
-        {
-            Store.Pays = id => false;
-        }
+        Store.Pays = id => true;
+        Do("tap MainMenuListener.AdsBlock");
+        Assert.False(AdConstants.shoudDisplayAds());
+        Assert.Equal("banner hidden", Advertisement.Shown.Last());
+        IAPGameConstants.IAP_UnlockCharacters();
+        Assert.True(GameConstants.isItemUnlocked("Player30"));
+        IAPGameConstants.IAP_UnlockModes();
+        Assert.Equal(1, GameConstants.GetUnlockMode());
+        PlayerPrefs.DeleteAll();
+        IAPGameConstants.IAP_RestorePurchases();
+        Assert.False(AdConstants.shoudDisplayAds());
+        Assert.Equal(1, GameConstants.GetUnlockMode());
     }
 
     [Fact]
