@@ -265,7 +265,9 @@ public static class Boot
         {
             UFEHost.Templates[blank] = Make(blank + "Screen");
         }
+        // The engine shows the loading screen itself, once the fighters are chosen; `open` leaves it out.
         Screen<LoadingBattleScreen>("LoadingBattle", "StartBattle");
+        Opens.Remove("LoadingBattle");
         Screen<IntroScreen>("Intro", "GoToMainMenu");
         Screen<CreditsScreen>("Credits", "GoToMainMenuScreen");
         Screen<ConnectionLostScreen>("ConnectionLost", "GoToMainMenu", "GoToNetworkGameScreen");

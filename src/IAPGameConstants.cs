@@ -64,18 +64,16 @@ public static class IAPGameConstants
                 ui.GetComponent<AdController>().HideBannerAd();
             }
         }
-        // An open screen answers the unlock with its own UI; otherwise the data alone is granted.
+        // The fighters are unlocked first, so that an open selection can then hide their locks.
         else if (product == UnlockCharactersProduct)
         {
+            GameConstants.SetAllPlayersUnlocked();
             if (PlayerSelectionMenuListener.Share != null && PlayerSelectionMenuListener.Share.gameObject.activeInHierarchy)
             {
                 PlayerSelectionMenuListener.Share.UnlockAllPlayersButton();
             }
-            else
-            {
-                GameConstants.SetAllPlayersUnlocked();
-            }
         }
+        // An open episode menu answers this unlock with its own UI; otherwise the data alone is granted.
         else if (product == UnlockModesProduct)
         {
             if (EpisodeMenuScript.Share != null && EpisodeMenuScript.Share.gameObject.activeInHierarchy)

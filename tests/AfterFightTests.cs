@@ -181,7 +181,6 @@ public class AfterFightTests : Play
             ("Intro", "IntroScreen.GoToMainMenu", "MainMenu"), ("Credits", "CreditsScreen.GoToMainMenuScreen", "MainMenu"),
             ("ConnectionLost", "ConnectionLostScreen.GoToMainMenu", "MainMenu"), ("ConnectionLost", "ConnectionLostScreen.GoToNetworkGameScreen", "NetworkGame"),
             ("StoryModeContinue", "StoryModeContinueScreen.RepeatBattle", "StoryModeBattle"), ("StoryModeContinue", "StoryModeContinueScreen.GoToGameOverScreen", "StoryModeGameOver"),
-            ("LoadingBattle", "LoadingBattleScreen.StartBattle", "Battle"),
         })
         {
             Do("open " + screen, "tap " + button);

@@ -62,8 +62,7 @@ public class FighterTests : Play
         Assert.True(select.unlockAllBtn.activeSelf);
         Store.Pays = id => true;
         Do("tap PlayerSelectionMenuListener.UnlockAllPlayersButtonByinApp");
-        Assert.False(select.locks[2].activeSelf);
-        Assert.True(select.locks[3].activeSelf);
+        Assert.DoesNotContain(select.locks, l => l.activeSelf);
         Assert.Equal(1, GameConstants.AllPlayersUnlocked());
         Assert.True(GameConstants.isItemUnlocked("Player30"));
         Assert.False(select.unlockAllBtn.activeSelf);
