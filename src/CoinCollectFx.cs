@@ -53,7 +53,7 @@ public class CoinCollectFx : MonoBehaviour
 	
 	IEnumerator SpawnCoins() {
         CoinFX.SetActive(true);
-        for (int i = 0; i <= amount; i++)
+        for (int i = 0; i < amount; i++)
         {
             GameObject C = Instantiate(coin, origin.transform.position, Quaternion.identity) as GameObject;
             C.transform.SetParent(origin.transform);
@@ -65,6 +65,7 @@ public class CoinCollectFx : MonoBehaviour
             yield return new WaitForSeconds(rate);
         }
         CoinFX.SetActive(false);
+        if (GameObject.FindGameObjectWithTag("Header") == null) yield break;
         if (DefaultVersusModeAfterBattleScreen.Share.coinsMultiple)
         {
             GameObject.FindGameObjectWithTag("Header").GetComponent<HeaderMenuListener>().OriginCoin2.SetActive(false);

@@ -62,14 +62,15 @@ public class ComboManager : MonoBehaviour
             CFButtons.SetActive(true);
         }
 
-        foreach (Transform child in CFButtons.transform)
-        {
-            if (child.name == "ComboButton")
+        if (CFButtons != null)
+            foreach (Transform child in CFButtons.transform)
             {
-                ComboButtons[comboindex] = child.gameObject;
-                comboindex++;
+                if (child.name == "ComboButton")
+                {
+                    ComboButtons[comboindex] = child.gameObject;
+                    comboindex++;
+                }
             }
-        }
         SliderCheck = true;
 
         yield return new WaitForSeconds(0.2f);
@@ -82,25 +83,25 @@ public class ComboManager : MonoBehaviour
         {
             if (GameConstants.MapLevelNo % 5 == 0 && GameConstants.MapLevelNo != 0)
             {
-                OppGaugeVar = UFE.config.player2Character.currentGaugePoints + ((((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / ((float)(18 / (GameConstants.MapLevelNo / 5)))) * Time.deltaTime);
+                OppGaugeVar = UFE.config.player2Character.currentGaugePoints + ((((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / ((float)(18 / (GameConstants.MapLevelNo / 5)))));
             }
             else if (GameConstants.MapLevelNo > 0 && GameConstants.MapLevelNo <= 5)
-                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 24 * Time.deltaTime;
+                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 24;
             else if (GameConstants.MapLevelNo > 5 && GameConstants.MapLevelNo <= 10)
-                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 20 * Time.deltaTime;
+                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 20;
             else if (GameConstants.MapLevelNo > 10 && GameConstants.MapLevelNo <= 15)
-                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 16 * Time.deltaTime;
+                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 16;
             else if (GameConstants.MapLevelNo > 15 && GameConstants.MapLevelNo <= 20)
-                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 12 * Time.deltaTime;
+                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 12;
             else if (GameConstants.MapLevelNo > 20 && GameConstants.MapLevelNo <= 25)
-                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 8 * Time.deltaTime;
+                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 8;
             else if (GameConstants.MapLevelNo > 25 && GameConstants.MapLevelNo <= 30)
-                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 4 * Time.deltaTime;
+                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 4;
             else if (UFE.gameMode == GameMode.DailyChallenge)
-                OppGaugeVar = (float)(UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 2 * Time.deltaTime;
+                OppGaugeVar = (float)(UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 2;
             else
             {
-                OppGaugeVar = (((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 10) * Time.deltaTime;
+                OppGaugeVar = (((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 10);
             }
         }
     }
@@ -119,7 +120,7 @@ public class ComboManager : MonoBehaviour
 
         if (CurrentGauge2 <= 1f)
         {
-            UFE.config.player2Character.currentGaugePoints += OppGaugeVar;
+            UFE.config.player2Character.currentGaugePoints += OppGaugeVar * Time.deltaTime;
         }
         if (CurrentGauge >= 1f)
         {
@@ -127,7 +128,6 @@ public class ComboManager : MonoBehaviour
             {
                 Invoke("Combo", 0.6f);
                 SliderCheck = false;
-                ButtonCheck = true;
             }
 
 
@@ -172,6 +172,7 @@ public class ComboManager : MonoBehaviour
 
     public void Combo()
     {
+        ButtonCheck = true;
         if (GameConstants.comboSeqNo > 2)
             GameConstants.comboSeqNo = 0;
         if (GameConstants.getunlockComboSelect(GameConstants.comboSeqNo) != 0)

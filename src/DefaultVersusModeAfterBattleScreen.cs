@@ -267,7 +267,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
                 }
 
 
-                StartCoroutine("StarShow", 0);
+                StartCoroutine("StarShow");
 
                 instruction.text = "Level " + GameConstants.MapLevelNo+ " cleared!";
 
@@ -350,7 +350,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
                 starsSpawner.GetComponent<StarSpawnManager>().StarsToSpawn = starsAchieved;
                 starsSpawner.SetActive(true);
 
-                StartCoroutine("StarShow", 0);
+                StartCoroutine("StarShow");
 
             }
             else

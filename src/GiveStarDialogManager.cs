@@ -37,8 +37,6 @@ public class GiveStarDialogManager : MonoBehaviour
     }
     public void okClicked()
     {
-        GenericSingletonClass<AnalyticsManager>.Instance.rateus();
-
         rateNowButtonClicked();
     }
     private void rateNowButtonClicked()

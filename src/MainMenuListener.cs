@@ -314,7 +314,7 @@ public class MainMenuListener : MonoBehaviour
     public void PressPlay()
     {
         Debug.Log("///////////////2");
-        StartCoroutine("PressPlayDelayTime", 0);
+        StartCoroutine("PressPlayDelayTime");
     }
 
     /// <summary>

@@ -58,7 +58,7 @@ public class PauseScreen : UFEScreen
         }
 
         Debug.Log("restart...................");
-        if (AdConstants.shouldBannerShowInMatch == 1)
+        if (AdConstants.shouldBannerShowInMatch == 1 && temp != null)
         {
             GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ShowBannerAd();
         }

@@ -63,6 +63,12 @@ public class FightTests : Play
         float gauge = UFE.config.player1Character.currentGaugePoints;
         Assert.InRange(gauge, 45f, 55f);
         Assert.True(UFE.config.player2Character.currentGaugePoints > 0);
+        // The opponent's gauge fills by the second, whatever the frame rate.
+        float opponent = UFE.config.player2Character.currentGaugePoints;
+        Host.FrameTime = 0.01f;
+        Do("wait 1");
+        Host.FrameTime = 0.02f;
+        Assert.InRange(UFE.config.player2Character.currentGaugePoints - opponent, UFE.config.player2Character.maxGaugePoints / 10f - 1, UFE.config.player2Character.maxGaugePoints / 10f + 1);
 
         UFE.config.player1Character.currentGaugePoints = 500;
         Do("wait 0.1");
@@ -75,6 +81,15 @@ public class FightTests : Play
         Assert.False(combo.ComboButtons[GameConstants.getunlockComboSelect(0) - 1].activeSelf);
         Assert.False(combo.ObjectComboBtn.transform.GetChild(0).gameObject.activeSelf);
         Assert.Equal(1, GameConstants.comboSeqNo);
+
+        // After a third combo the gauge fills and falls again before its button shows.
+        GameConstants.comboSeqNo = 3;
+        UFE.config.player1Character.currentGaugePoints = 1000;
+        Do("wait 0.1");
+        UFE.config.player1Character.currentGaugePoints = 0;
+        Do("wait 0.7");
+        Assert.DoesNotContain(combo.ComboButtons, b => b.activeSelf);
+        Assert.DoesNotContain(Host.Log, l => l.StartsWith("error"));
     }
 
     [Fact]
@@ -203,6 +218,16 @@ public class FightTests : Play
         Assert.True(DefaultBattleGUI.Share == null);
         Assert.Equal("MainMenu", UFEHost.Shown.Last());
         Assert.True(Shown("MainMenu"));
+
+        // With no ads object in the scene, a restart still resets and reloads the fight.
+        Fight();
+        Object.Destroy(GameObject.FindGameObjectWithTag("UI"));
+        GameConstants.TagCounter = 2;
+        UFE.PauseGame(true);
+        Host.Step();
+        Do("tap DefaultPauseScreen.RestartGame");
+        Assert.Equal(0, GameConstants.TagCounter);
+        Assert.Equal("LoadingBattle", UFEHost.Shown.Last());
     }
 
     [Fact]

@@ -57,10 +57,10 @@ public class MonoBehaviour : Behaviour
 		return co;
 	}
 	public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-	// By name, on the most derived class; the argument goes to a method that takes one.
+	// By name, on the most derived class; a value needs a method that takes one.
 	public Coroutine StartCoroutine(string methodName, object value)
 	{
-		MethodInfo m = Eng.Find(GetType(), methodName, 1) ?? Eng.Find(GetType(), methodName, 0);
+		MethodInfo m = Eng.Find(GetType(), methodName, 1) ?? (value == null ? Eng.Find(GetType(), methodName, 0) : null);
 		if (m == null)
 		{
 			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
