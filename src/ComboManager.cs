@@ -60,9 +60,7 @@ public class ComboManager : MonoBehaviour
         if (CFButtons != null)
         {
             CFButtons.SetActive(true);
-        }
 
-        if (CFButtons != null)
             foreach (Transform child in CFButtons.transform)
             {
                 if (child.name == "ComboButton")
@@ -71,6 +69,7 @@ public class ComboManager : MonoBehaviour
                     comboindex++;
                 }
             }
+        }
         SliderCheck = true;
 
         yield return new WaitForSeconds(0.2f);
@@ -83,7 +82,7 @@ public class ComboManager : MonoBehaviour
         {
             if (GameConstants.MapLevelNo % 5 == 0 && GameConstants.MapLevelNo != 0)
             {
-                OppGaugeVar = UFE.config.player2Character.currentGaugePoints + ((((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / ((float)(18 / (GameConstants.MapLevelNo / 5)))));
+                OppGaugeVar = UFE.config.player2Character.currentGaugePoints + (((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / ((float)(18 / (GameConstants.MapLevelNo / 5))));
             }
             else if (GameConstants.MapLevelNo > 0 && GameConstants.MapLevelNo <= 5)
                 OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 24;
@@ -101,7 +100,7 @@ public class ComboManager : MonoBehaviour
                 OppGaugeVar = (float)(UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 2;
             else
             {
-                OppGaugeVar = (((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 10);
+                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 10;
             }
         }
     }

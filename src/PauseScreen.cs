@@ -60,7 +60,7 @@ public class PauseScreen : UFEScreen
         Debug.Log("restart...................");
         if (AdConstants.shouldBannerShowInMatch == 1 && temp != null)
         {
-            GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ShowBannerAd();
+            temp.GetComponent<AdController>().ShowBannerAd();
         }
 
         GameConstants.TagCounter = 0;
