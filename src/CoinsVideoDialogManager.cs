@@ -67,11 +67,11 @@ public class CoinsVideoDialogManager : MonoBehaviour
 
         Destroy(transform.root.gameObject);
 
-		GameObject AdController = GameObject.FindGameObjectWithTag("UI");
-		if (AdController != null) {
+		GameObject ui = GameObject.FindGameObjectWithTag("UI");
+		if (ui != null) {
 
 			AdConstants.currentState = AdConstants.States.OnRewarded;
-			GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+			ui.GetComponent<AdController>().ChangeState();
 
 		}
     }

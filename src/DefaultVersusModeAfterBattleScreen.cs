@@ -197,12 +197,12 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
                 }
 
                 // For Ad
-                GameObject UI = GameObject.FindGameObjectWithTag("UI");
+                GameObject ui = GameObject.FindGameObjectWithTag("UI");
 
-                if (UI != null)
+                if (ui != null)
                 {
                     AdConstants.currentState = AdConstants.States.OnGameOver;
-                    GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+                    ui.GetComponent<AdController>().ChangeState();
                 }
 
 
@@ -292,12 +292,12 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
             {
 				GenericSingletonClass<AnalyticsManager>.Instance.characterDeath (GameConstants.MapLevelNo, GameConstants.getCurrentPlayer());
 				// For Ad
-				GameObject UI = GameObject.FindGameObjectWithTag("UI");
+				GameObject ui = GameObject.FindGameObjectWithTag("UI");
 
-				if (UI != null)
+				if (ui != null)
 				{
 					AdConstants.currentState = AdConstants.States.OnGameOver;
-					GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+					ui.GetComponent<AdController>().ChangeState();
 				}
                 GameConstants.MatchesLost = GameConstants.getMatchesLost() + 1;
                 GameConstants.setMatchesLost(GameConstants.MatchesLost);
@@ -357,12 +357,12 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
             {
 				GenericSingletonClass<AnalyticsManager>.Instance.characterDeath (1,GameConstants.getCurrentPlayer());
 				// For Ad
-				GameObject UI = GameObject.FindGameObjectWithTag("UI");
+				GameObject ui = GameObject.FindGameObjectWithTag("UI");
 
-				if (UI != null)
+				if (ui != null)
 				{
 					AdConstants.currentState = AdConstants.States.OnGameOver;
-					GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+					ui.GetComponent<AdController>().ChangeState();
 				}
                 GameConstants.MatchesLost = GameConstants.getMatchesLost() + 1;
                 GameConstants.setMatchesLost(GameConstants.MatchesLost);
@@ -482,12 +482,12 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
         GenericSingletonClass<AnalyticsManager>.Instance.rewarded_watch(AnalyticsManager.rewardedstate.FREE_COINS,-1,-1);
         Debug.Log("Watch Video Ad");
 
-        GameObject UI = GameObject.FindGameObjectWithTag("UI");
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
 
-        if (UI != null)
+        if (ui != null)
         {
             AdConstants.currentState = AdConstants.States.OnRewarded;
-            GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+            ui.GetComponent<AdController>().ChangeState();
         }
 
         // The double-coins flag is set even when no UI object was found to show the ad.
@@ -531,12 +531,12 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
         // buttons change.
         yield return new WaitForSeconds(2f);
         GameObject.FindGameObjectWithTag ("Header").GetComponent<HeaderMenuListener> ().updateCoins ();
-		GameObject UI = GameObject.FindGameObjectWithTag("UI");
+		GameObject ui = GameObject.FindGameObjectWithTag("UI");
 
-		if (UI != null)
+		if (ui != null)
 		{
 			AdConstants.currentState = AdConstants.States.OnGameOver;
-			GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+			ui.GetComponent<AdController>().ChangeState();
 		}
         MainButtons.SetActive(true);
 

@@ -43,7 +43,6 @@ public class EpisodeMenuScript : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        GameObject ads = GameObject.FindGameObjectWithTag("UI");
         if (AdConstants.shouldBannerShowInMatch == 1)
         {
             UFEBridgeScript.instance.HeaderMenu.SetActive(true);

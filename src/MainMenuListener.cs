@@ -33,7 +33,7 @@ public class MainMenuListener : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GameObject ads = GameObject.FindGameObjectWithTag("UI");
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
 
         // CFButtons is captured only when match banners are on and a "GameController" object
         // exists.
@@ -67,13 +67,13 @@ public class MainMenuListener : MonoBehaviour
             musicToggle.isOn = !UFE.config.music;
         }
 
-        if (ads != null)
+        if (ui != null)
         {
             // The main-menu ad state is skipped while isfirstTime is set.
             if (!GameConstants.isfirstTime)
             {
                 AdConstants.currentState = AdConstants.States.OnMainMenu;
-                GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+                ui.GetComponent<AdController>().ChangeState();
             }
         }
 
@@ -233,11 +233,11 @@ public class MainMenuListener : MonoBehaviour
     public void WatchVideoAdsClicked()
     {
         GenericSingletonClass<AnalyticsManager>.Instance.rewarded_watch(AnalyticsManager.rewardedstate.FREE_COINS, -1, -1);
-        GameObject ads = GameObject.FindGameObjectWithTag("UI");
-        if (ads != null)
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
+        if (ui != null)
         {
             AdConstants.currentState = AdConstants.States.OnRewarded;
-            GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+            ui.GetComponent<AdController>().ChangeState();
         }
     }
 

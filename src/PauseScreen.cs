@@ -16,27 +16,27 @@ public class PauseScreen : UFEScreen
         }
         UFE.PauseGame(false);
         UFE.StartMainMenuScreen();
-        GameObject temp = GameObject.FindGameObjectWithTag("UI");
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
         // The banner is touched only when in-match banners are on and a "UI"-tagged object exists.
         // That object must carry an AdController.
         if (
             (AdConstants.shouldBannerShowInMatch == 1)
-            && (temp != null)
+            && (ui != null)
         )
         {
-            temp.GetComponent<AdController>().HideBannerAd();
+            ui.GetComponent<AdController>().HideBannerAd();
         }
     }
 
     public virtual void ResumeGame()
     {
-        GameObject temp = GameObject.FindGameObjectWithTag("UI");
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
         if (
             (AdConstants.shouldBannerShowInMatch == 1)
-            && (temp != null)
+            && (ui != null)
         )
         {
-            temp.GetComponent<AdController>().HideBannerAd();
+            ui.GetComponent<AdController>().HideBannerAd();
         }
         UFE.PauseGame(false);
         UFE.EnableCanvasScaler();
@@ -47,20 +47,20 @@ public class PauseScreen : UFEScreen
 
     public virtual void RestartGame()
     {
-        GameObject temp = GameObject.FindGameObjectWithTag("UI");
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
 
         if (
             (AdConstants.shouldBannerShowInMatch == 1)
-            && (temp != null)
+            && (ui != null)
         )
         {
-            temp.GetComponent<AdController>().HideBannerAd();
+            ui.GetComponent<AdController>().HideBannerAd();
         }
 
         Debug.Log("restart...................");
-        if (AdConstants.shouldBannerShowInMatch == 1 && temp != null)
+        if (AdConstants.shouldBannerShowInMatch == 1 && ui != null)
         {
-            temp.GetComponent<AdController>().ShowBannerAd();
+            ui.GetComponent<AdController>().ShowBannerAd();
         }
 
         GameConstants.TagCounter = 0;

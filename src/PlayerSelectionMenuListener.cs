@@ -26,10 +26,10 @@ public class PlayerSelectionMenuListener : MonoBehaviour
 	void Start()
 	{
 
-		GameObject uiObj = GameObject.FindGameObjectWithTag("UI");
-		if (AdConstants.shouldBannerShowInMatch == 1 && uiObj != null)
+		GameObject ui = GameObject.FindGameObjectWithTag("UI");
+		if (AdConstants.shouldBannerShowInMatch == 1 && ui != null)
 		{
-			uiObj.GetComponent<AdController>().HideBannerAd();
+			ui.GetComponent<AdController>().HideBannerAd();
 		}
 
 

@@ -24,14 +24,14 @@ public class VersusModeAfterBattleScreen : UFEScreen {
     }
 
     public virtual void GoToMainMenu () {
-        GameObject temp = GameObject.FindGameObjectWithTag("UI");
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
 
         if (
             (AdConstants.shouldBannerShowInMatch == 1)
-            && (temp != null)
+            && (ui != null)
         )
         {
-            temp.GetComponent<AdController>().HideBannerAd();
+            ui.GetComponent<AdController>().HideBannerAd();
         }
 
         GameConstants.TagCounter = 0;
@@ -47,28 +47,28 @@ public class VersusModeAfterBattleScreen : UFEScreen {
     }
 
     public virtual void GoToStageSelectionScreen () {
-        GameObject temp = GameObject.FindGameObjectWithTag("UI");
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
 
         if (
             (AdConstants.shouldBannerShowInMatch == 1)
-            && (temp != null)
+            && (ui != null)
         )
         {
-            temp.GetComponent<AdController>().HideBannerAd();
+            ui.GetComponent<AdController>().HideBannerAd();
         }
 
         TrySelectOption((int)Option.StageSelectionScreen, UFE.GetLocalPlayer());
     }
 
     public virtual void RepeatBattle () {
-        GameObject temp = GameObject.FindGameObjectWithTag("UI");
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
 
         if (
             (AdConstants.shouldBannerShowInMatch == 1)
-            && (temp != null)
+            && (ui != null)
         )
         {
-            temp.GetComponent<AdController>().HideBannerAd();
+            ui.GetComponent<AdController>().HideBannerAd();
         }
 
         GameConstants.TagCounter = 0;

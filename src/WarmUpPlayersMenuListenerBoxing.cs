@@ -464,12 +464,12 @@ public class WarmUpPlayersMenuListenerBoxing : MonoBehaviour {
         HeaderMenuListener.Share.StageDisabledObjects.SetActive(false);
         check5 = false;
         Upercheck1 = false;
-        GameObject uiref = GameObject.FindGameObjectWithTag("UI");
+        GameObject ui = GameObject.FindGameObjectWithTag("UI");
 
         if (AdConstants.shouldBannerShowInMatch == 1 ){
-            if (uiref != null)
+            if (ui != null)
             {
-                uiref.GetComponent<AdController>().HideBannerAd();
+                ui.GetComponent<AdController>().HideBannerAd();
             }
             
         }

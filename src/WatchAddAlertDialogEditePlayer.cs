@@ -35,7 +35,7 @@ public static WatchAddAlertDialogEditePlayer Share;
 		GameObject ui=GameObject.FindGameObjectWithTag("UI");
 		if(ui!=null){
 			AdConstants.currentState=AdConstants.States.OnRewarded;
-			GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ChangeState();
+			ui.GetComponent<AdController>().ChangeState();
 		}
 
 	}
