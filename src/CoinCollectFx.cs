@@ -55,13 +55,13 @@ public class CoinCollectFx : MonoBehaviour
         CoinFX.SetActive(true);
         for (int i = 0; i < amount; i++)
         {
-            GameObject C = Instantiate(coin, origin.transform.position, Quaternion.identity) as GameObject;
-            C.transform.SetParent(origin.transform);
-            C.transform.position = origin.transform.position + offsetOrigin;
-            C.transform.localScale = new Vector3(1, 1, 1);
-            iTween.MoveTo(C, iTween.Hash("position", destination.transform.position + offsetDestination, "easetype", Easetype, "ignoretimescale", true, "time", time));
+            GameObject newCoin = Instantiate(coin, origin.transform.position, Quaternion.identity) as GameObject;
+            newCoin.transform.SetParent(origin.transform);
+            newCoin.transform.position = origin.transform.position + offsetOrigin;
+            newCoin.transform.localScale = new Vector3(1, 1, 1);
+            iTween.MoveTo(newCoin, iTween.Hash("position", destination.transform.position + offsetDestination, "easetype", Easetype, "ignoretimescale", true, "time", time));
             Aud.Play();
-            Destroy(C, time + 1f);
+            Destroy(newCoin, time + 1f);
             yield return new WaitForSeconds(rate);
         }
         CoinFX.SetActive(false);

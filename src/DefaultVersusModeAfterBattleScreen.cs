@@ -55,7 +55,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
 
     #endregion
 
-    int randomCoins;
+    int starCoins;
 
     #region event methods
 
@@ -116,12 +116,12 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
         Player.transform.parent = PlayerPostion.transform;
         Player.transform.localPosition = new Vector3(0, 0, 0);
         Player.transform.localScale = new Vector3(100, 100, 100);
-        Animator temp = Player.GetComponent<Animator>();
+        Animator animator = Player.GetComponent<Animator>();
         // The shared Karatte controller replaces the prefab's own, and it has to be assigned
         // before Play so the Start state is found.
-        temp.runtimeAnimatorController = Resources.Load("Players/Karatte") as RuntimeAnimatorController;
+        animator.runtimeAnimatorController = Resources.Load("Players/Karatte") as RuntimeAnimatorController;
         Player.transform.localRotation = Quaternion.Euler(0, 180, 0);
-        temp.Play("Start");
+        animator.Play("Start");
 
 
 
@@ -344,8 +344,8 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
 
                 // These 500 coins are added here, and StarShow then adds its star-based amount on
                 // top. coinLabel shows only the StarShow amount.
-                int randomCoins = 500;
-                GameConstants.updateCoins(GameConstants.getCoins() + randomCoins);
+                int challengeCoins = 500;
+                GameConstants.updateCoins(GameConstants.getCoins() + challengeCoins);
 
                 starsSpawner.GetComponent<StarSpawnManager>().StarsToSpawn = starsAchieved;
                 starsSpawner.SetActive(true);
@@ -423,7 +423,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
     public IEnumerator StarShow()
     {
         yield return new WaitForSeconds(0);
-        // With 0 stars no branch runs, so randomCoins keeps its field value, which is 0 unless it
+        // With 0 stars no branch runs, so starCoins keeps its field value, which is 0 unless it
         // was set before.
         if (starsAchieved == 1)
         {
@@ -434,7 +434,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
             CashBox[0].SetActive(true);
             CashBox[1].SetActive(false);
             CashBox[2].SetActive(false);
-            randomCoins = 50;
+            starCoins = 50;
         }
         if (starsAchieved == 2)
         {
@@ -445,7 +445,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
             CashBox[0].SetActive(false);
             CashBox[1].SetActive(true);
             CashBox[2].SetActive(false);
-            randomCoins = 100;
+            starCoins = 100;
         }
         if (starsAchieved == 3)
         {
@@ -456,11 +456,11 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
             CashBox[0].SetActive(false);
             CashBox[1].SetActive(false);
             CashBox[2].SetActive(true);
-            randomCoins = 150;
+            starCoins = 150;
         }
-        GameConstants.updateCoins(GameConstants.getCoins() + randomCoins);
-        coinLabel.text = "" + randomCoins;
-        multipleCoinLabel.text = "" + randomCoins * 2;
+        GameConstants.updateCoins(GameConstants.getCoins() + starCoins);
+        coinLabel.text = "" + starCoins;
+        multipleCoinLabel.text = "" + starCoins * 2;
     }
 
     public override void OnShow() {

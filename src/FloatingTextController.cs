@@ -18,16 +18,16 @@ public class FloatingTextController : MonoBehaviour
 			popupTextHeavy = Resources.Load<FloatingText>("Prefabs/PopUpTextParentHeavy");
 	}
 
-	public static void CreateFloatingText(float text, Transform location)
+	public static void CreateFloatingText(float damage, Transform location)
 	{
 		Vector2 _location = Camera.main.WorldToScreenPoint(new Vector2(location.position.x+Random.Range(-0.2f, 0.2f), location.position.y + Random.Range(7f, 9f)));
-		if (text <= 30)
+		if (damage <= 30)
 		{
 			FloatingText instance = Instantiate(popupTextLight);
 
 			instance.transform.SetParent(canvas.transform, false);
 			instance.transform.position = _location;
-			instance.SetText(text);
+			instance.SetText(damage);
 		}
 		else
 		{
@@ -35,7 +35,7 @@ public class FloatingTextController : MonoBehaviour
 
 			instance.transform.SetParent(canvas.transform, false);
 			instance.transform.position = _location;
-			instance.SetText(text);
+			instance.SetText(damage);
 		}
 	}
 

@@ -85,8 +85,8 @@ public class MainMenuListener : MonoBehaviour
         Debug.Log(GameConstants.getCurrentPlayer());
 
         // The prefab path is the current player minus 16. Player 17 loads "Players/1".
-        int t = GameConstants.getCurrentPlayer() - 16;
-        Player = Instantiate(Resources.Load("Players/" + t)) as GameObject;
+        int currentIndex = GameConstants.getCurrentPlayer() - 16;
+        Player = Instantiate(Resources.Load("Players/" + currentIndex)) as GameObject;
         Player.transform.parent = PlayerPostion.transform;
         Player.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
         Player.transform.localScale = new Vector3(1400.0f, 1400.0f, 1400.0f);

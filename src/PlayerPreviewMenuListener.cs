@@ -15,7 +15,7 @@ public class PlayerPreviewMenuListener : MonoBehaviour
 
 	public static PlayerPreviewMenuListener Share;
 
-	int i;
+	int playerNumber;
 
 	// Use this for initialization
 	void Awake()
@@ -26,26 +26,26 @@ public class PlayerPreviewMenuListener : MonoBehaviour
 	}
 	void Start()
 	{
-		i = PlayerSelectionMenuListener.Share.buttonNumber;
-		Player = (Instantiate(Resources.Load("Players/" + i))) as GameObject;
+		playerNumber = PlayerSelectionMenuListener.Share.buttonNumber;
+		Player = (Instantiate(Resources.Load("Players/" + playerNumber))) as GameObject;
 		Player.transform.parent = PlayerPosition.transform;
 		Player.transform.localPosition = new Vector3(0, 0, 0);
 		Player.transform.localScale = new Vector3(1, 1, 1);
 
 		Animator anim = Player.GetComponent<Animator>();
 		anim.runtimeAnimatorController = Resources.Load("Players/Karatte") as RuntimeAnimatorController;
-		anim.SetFloat("Blend", i - 1);
+		anim.SetFloat("Blend", playerNumber - 1);
 		anim.Play("PlayAction");
 		Player.transform.localRotation = Quaternion.Euler(0, 180, 0);
-		price.text = "" + GameConstants.itemPrice[i - 1];
-		Debug.Log("Player" + (i + 16));
-		if (GameConstants.isItemUnlocked("Player" + (i + 16)))
+		price.text = "" + GameConstants.itemPrice[playerNumber - 1];
+		Debug.Log("Player" + (playerNumber + 16));
+		if (GameConstants.isItemUnlocked("Player" + (playerNumber + 16)))
 		{
 			buybutton.SetActive(false);
 			updatePanel.SetActive(true);
 		}
-		ownPower.fillAmount = ((float) GameConstants.getHealth(i + 16) / 1750);
-		ownGauge.fillAmount = ((float) GameConstants.getStamina(i + 16) / 70);
+		ownPower.fillAmount = ((float) GameConstants.getHealth(playerNumber + 16) / 1750);
+		ownGauge.fillAmount = ((float) GameConstants.getStamina(playerNumber + 16) / 70);
 	}
 
 	// Update is called once per frame
@@ -82,14 +82,14 @@ public class PlayerPreviewMenuListener : MonoBehaviour
 	}
 	public void addPower()
 	{
-		Debug.Log("Life:" + (GameConstants.getHealth(i + 16)));
+		Debug.Log("Life:" + (GameConstants.getHealth(playerNumber + 16)));
 		if (ownPower.fillAmount < 1) 
 		{
 			if (GameConstants.getCoins() >= 50)
 			{
 
-				GameConstants.setHealth(i + 16, GameConstants.getHealth(i + 16) + 100);
-				ownPower.fillAmount = ((float) GameConstants.getHealth(i + 16) / 1750);
+				GameConstants.setHealth(playerNumber + 16, GameConstants.getHealth(playerNumber + 16) + 100);
+				ownPower.fillAmount = ((float) GameConstants.getHealth(playerNumber + 16) / 1750);
 				GameConstants.updateCoins(GameConstants.getCoins() - 50);
 				GameObject.FindGameObjectWithTag("Header").GetComponent<HeaderMenuListener>().updateCoins();
 			}
@@ -108,8 +108,8 @@ public class PlayerPreviewMenuListener : MonoBehaviour
 			if (GameConstants.getCoins() >= 50)
 			{
 
-				GameConstants.setStamina(i + 16, GameConstants.getStamina(i + 16) + 10);
-				ownGauge.fillAmount = ((float) GameConstants.getStamina(i + 16) / 70);
+				GameConstants.setStamina(playerNumber + 16, GameConstants.getStamina(playerNumber + 16) + 10);
+				ownGauge.fillAmount = ((float) GameConstants.getStamina(playerNumber + 16) / 70);
 				GameConstants.updateCoins(GameConstants.getCoins() - 50);
 				GameObject.FindGameObjectWithTag("Header").GetComponent<HeaderMenuListener>().updateCoins();
 			}

@@ -257,7 +257,7 @@ public class WarmUpPlayersMenuListenerBoxing : MonoBehaviour {
             Upercheck1 = false;
             check6 = true;
         Upercheck2 = true;
-        Transform foo = SearchHierarchyForBone(player1.transform, "mixamorig:Spine");
+        Transform playerSpine = SearchHierarchyForBone(player1.transform, "mixamorig:Spine");
         // The camera looks at this marker, 0.15 above the ramp face, while the fighters walk.
         PlayerWalkFace.transform.parent = PlayerWalkRampFace.transform;
         PlayerWalkFace.transform.localPosition = new Vector3(0, 0.15f, 0);
@@ -284,7 +284,7 @@ public class WarmUpPlayersMenuListenerBoxing : MonoBehaviour {
         Cam2.transform.position = movePoint5.transform.position;
 
         // The orbit target follows the spine bone, so the camera tracks the Jump animation.
-        PlayerFace1.transform.parent = foo;
+        PlayerFace1.transform.parent = playerSpine;
 
 
         PlayerFace1.transform.localPosition = new Vector3(0, .1f, 0);
@@ -363,7 +363,7 @@ public class WarmUpPlayersMenuListenerBoxing : MonoBehaviour {
         anm3.Play("Entrance1");
         Cam2.transform.position = PlayerWalkCameraPoint1.transform.position;
         Cam2.transform.localRotation = Quaternion.Euler(-4.770f, 180, 0);
-        Transform foo1 = SearchHierarchyForBone(player2.transform, "mixamorig:Spine");
+        Transform opponentSpine = SearchHierarchyForBone(player2.transform, "mixamorig:Spine");
         PlayerWalkFace1.transform.parent = PlayerWalkRampFace.transform;
         PlayerWalkFace1.transform.localPosition = new Vector3(0, 0.15f, 0);
         check7 = true;
@@ -389,7 +389,7 @@ public class WarmUpPlayersMenuListenerBoxing : MonoBehaviour {
         EnemyPartner.transform.localRotation = Quaternion.Euler(0, 90, 0);
 
         Cam2.transform.position = movePoint7.transform.position;
-        PlayerFace2.transform.parent = foo1;
+        PlayerFace2.transform.parent = opponentSpine;
 
         PlayerFace2.transform.localPosition = new Vector3(0, 0, 0);
         check5 = true;
