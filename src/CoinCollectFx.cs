@@ -55,7 +55,7 @@ public class CoinCollectFx : MonoBehaviour
         CoinFX.SetActive(true);
         for (int i = 0; i < amount; i++)
         {
-            GameObject newCoin = Instantiate(coin, origin.transform.position, Quaternion.identity) as GameObject;
+            GameObject newCoin = Instantiate(coin, origin.transform.position, Quaternion.identity);
             newCoin.transform.SetParent(origin.transform);
             newCoin.transform.position = origin.transform.position + offsetOrigin;
             newCoin.transform.localScale = new Vector3(1, 1, 1);

@@ -82,25 +82,25 @@ public class ComboManager : MonoBehaviour
         {
             if (GameConstants.MapLevelNo % 5 == 0 && GameConstants.MapLevelNo != 0)
             {
-                OppGaugeVar = UFE.config.player2Character.currentGaugePoints + (((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / ((float)(18 / (GameConstants.MapLevelNo / 5))));
+                OppGaugeVar = UFE.config.player2Character.currentGaugePoints + UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints / (18 / (GameConstants.MapLevelNo / 5));
             }
             else if (GameConstants.MapLevelNo > 0 && GameConstants.MapLevelNo <= 5)
-                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 24;
+                OppGaugeVar = UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints / 24;
             else if (GameConstants.MapLevelNo > 5 && GameConstants.MapLevelNo <= 10)
-                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 20;
+                OppGaugeVar = UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints / 20;
             else if (GameConstants.MapLevelNo > 10 && GameConstants.MapLevelNo <= 15)
-                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 16;
+                OppGaugeVar = UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints / 16;
             else if (GameConstants.MapLevelNo > 15 && GameConstants.MapLevelNo <= 20)
-                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 12;
+                OppGaugeVar = UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints / 12;
             else if (GameConstants.MapLevelNo > 20 && GameConstants.MapLevelNo <= 25)
-                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 8;
+                OppGaugeVar = UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints / 8;
             else if (GameConstants.MapLevelNo > 25 && GameConstants.MapLevelNo <= 30)
-                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 4;
+                OppGaugeVar = UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints / 4;
             else if (UFE.gameMode == GameMode.DailyChallenge)
-                OppGaugeVar = (float)(UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 2;
+                OppGaugeVar = UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints / 2;
             else
             {
-                OppGaugeVar = ((float)UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints) / 10;
+                OppGaugeVar = UFE.config.characters[UFEBridgeScript.instance.enemyIndex].maxGaugePoints / 10;
             }
         }
     }

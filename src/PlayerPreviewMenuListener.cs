@@ -27,7 +27,7 @@ public class PlayerPreviewMenuListener : MonoBehaviour
 	void Start()
 	{
 		playerNumber = PlayerSelectionMenuListener.Share.buttonNumber;
-		Player = (Instantiate(Resources.Load("Players/" + playerNumber))) as GameObject;
+		Player = Instantiate(Resources.Load("Players/" + playerNumber)) as GameObject;
 		Player.transform.parent = PlayerPosition.transform;
 		Player.transform.localPosition = new Vector3(0, 0, 0);
 		Player.transform.localScale = new Vector3(1, 1, 1);
@@ -69,7 +69,7 @@ public class PlayerPreviewMenuListener : MonoBehaviour
 		GameConstants.unlockItem("Player" + (PlayerSelectionMenuListener.Share.buttonNumber + 16));
 		buybutton.SetActive(false);
 		updatePanel.SetActive(true);
-		GameConstants.updateCoins(GameConstants.getCoins() - int.Parse(price.text.ToString()));
+		GameConstants.updateCoins(GameConstants.getCoins() - int.Parse(price.text));
 		HeaderMenuListener.Share.updateCoins();
 		PlayerSelectionMenuListener.Share.SelectCells[PlayerSelectionMenuListener.Share.buttonNumber - 1].transform.GetChild(1).gameObject.SetActive(false);
 	}

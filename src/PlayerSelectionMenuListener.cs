@@ -42,12 +42,12 @@ public class PlayerSelectionMenuListener : MonoBehaviour
 		{
 			if (GameConstants.isItemUnlocked("Player" + (i + 17)))
 			{
-				(SelectCells[i].transform.GetChild(1).gameObject).SetActive(false);
+				SelectCells[i].transform.GetChild(1).gameObject.SetActive(false);
 			}
 		}
 		for (int j = 0; j < 2; j++)
 		{
-			(finalCells[j].gameObject.transform.GetChild(0).gameObject).SetActive(true);
+			finalCells[j].transform.GetChild(0).gameObject.SetActive(true);
 		}
 		DragAndDropPlayer.previousCell[0] = SelectCells[GameConstants.getCurrentPlayer() - 17].GetComponent<DragAndDropPlayerCell>();
 		DragAndDropPlayer.previousCell[1] = SelectCells[GameConstants.getCurrentPlayer2() - 17].GetComponent<DragAndDropPlayerCell>();
@@ -73,8 +73,8 @@ public class PlayerSelectionMenuListener : MonoBehaviour
 			SelectCells[1].transform.SetSiblingIndex(1);
 			finalCells[0].transform.SetSiblingIndex(2);
 			finalCells[1].transform.SetSiblingIndex(3);
-			(finalCells[0].gameObject.transform.GetChild(0).gameObject).SetActive(false);
-			(finalCells[1].gameObject.transform.GetChild(0).gameObject).SetActive(false);
+			finalCells[0].transform.GetChild(0).gameObject.SetActive(false);
+			finalCells[1].transform.GetChild(0).gameObject.SetActive(false);
 		}
 	}
 
@@ -101,8 +101,8 @@ public class PlayerSelectionMenuListener : MonoBehaviour
 	}
 	public void DoneButtonClicked()
 	{
-		GameConstants.saveCurrentPlayer(int.Parse((finalCells[0].transform.GetChild(2).gameObject).name) + 16);
-		GameConstants.saveCurrentPlayer2(int.Parse((finalCells[1].transform.GetChild(2).gameObject).name) + 16);
+		GameConstants.saveCurrentPlayer(int.Parse(finalCells[0].transform.GetChild(2).name) + 16);
+		GameConstants.saveCurrentPlayer2(int.Parse(finalCells[1].transform.GetChild(2).name) + 16);
 		Instantiate(Resources.Load("Menus/MainMenu"));
 		HeaderMenuListener.Share.ChangeAvatar();
 		Destroy(transform.root.gameObject);

@@ -48,7 +48,7 @@ public class PluginCallBacksManager : MonoBehaviour {
 				GameConstants.LevelUnlockButton = false;
 				GameConstants.setUnlockedItems(GameConstants.getUnlockedItems() + 1);
 				GenericSingletonClass<AnalyticsManager>.Instance.rewarded_watch(AnalyticsManager.rewardedstate.UNLOCK_LEVEL, -1, GameConstants.getUnlockedItems());
-				GameObject levelSelectionButton = GameObject.Find((GameConstants.getUnlockedItems()).ToString());
+				GameObject levelSelectionButton = GameObject.Find(GameConstants.getUnlockedItems().ToString());
 				levelSelectionButton.transform.GetChild(0).gameObject.SetActive(true);
 				levelSelectionButton.transform.GetChild(1).gameObject.SetActive(true);
 				levelSelectionButton.transform.GetChild(2).gameObject.SetActive(true);
@@ -91,7 +91,7 @@ public class PluginCallBacksManager : MonoBehaviour {
 
 			else if (GameConstants.DoubleCoinsButton) {
 
-				GameConstants.updateCoins (GameConstants.getCoins () + int.Parse (DefaultVersusModeAfterBattleScreen.Share.multipleCoinLabel.text.ToString()));
+				GameConstants.updateCoins (GameConstants.getCoins () + int.Parse (DefaultVersusModeAfterBattleScreen.Share.multipleCoinLabel.text));
 				DefaultVersusModeAfterBattleScreen.Share.CollectCoinsMultiple ();
 				GameConstants.DoubleCoinsButton = false;
 			}

@@ -85,8 +85,7 @@ public class WarmUpPlayersMenuListenerBoxing : MonoBehaviour {
        
         // Int Random.Range excludes the upper bound, so this is 1, 2 or 3, one per texture set.
         // Each set needs at least four textures, and materialsArray needs four materials.
-        int Rand = UnityEngine.Random.Range(1, 4);
-        StageNumber = Rand;
+        StageNumber = UnityEngine.Random.Range(1, 4);
         if (StageNumber == 1)
         {
             materialsArray[0].mainTexture = texturesArrayVariation1[0];
@@ -510,7 +509,7 @@ public class WarmUpPlayersMenuListenerBoxing : MonoBehaviour {
     {
         if (current.name == name)
         {
-            return (current);
+            return current;
         }
         for (int i = 0; i < current.childCount; ++i)
         {
