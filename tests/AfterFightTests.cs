@@ -34,7 +34,7 @@ public class AfterFightTests : Play
     }
 
     [Fact]
-    public void Job38_MapModeWinAndLoss()
+    public void MapModeWinAndLoss()
     {
         GameConstants.setUnlockedItems(2);
         Level(2);
@@ -66,7 +66,7 @@ public class AfterFightTests : Play
     }
 
     [Fact]
-    public void Job39_Knockout()
+    public void Knockout()
     {
         DefaultVersusModeAfterBattleScreen after = End(GameMode.KnockoutMode, 1, 3);
         Assert.Equal(20, GameConstants.getCoins());
@@ -92,7 +92,7 @@ public class AfterFightTests : Play
     }
 
     [Fact]
-    public void Job40_Daily()
+    public void Daily()
     {
         Do("tap MainMenuListener.PressPlay", "wait 0.7");
         DefaultVersusModeAfterBattleScreen after = End(GameMode.DailyChallenge, 1, 1);
@@ -109,7 +109,7 @@ public class AfterFightTests : Play
     }
 
     [Fact]
-    public void Job41_Versus()
+    public void Versus()
     {
         UFEBridgeScript.instance.enemyIndex = 3;
         DefaultVersusModeAfterBattleScreen after = End(GameMode.VersusMode, 1, 1);
@@ -125,7 +125,7 @@ public class AfterFightTests : Play
     }
 
     [Fact]
-    public void Job42_CollectCoins()
+    public void CollectCoins()
     {
         Level(3);
         DefaultVersusModeAfterBattleScreen after = End(GameMode.MapMode, 1, 2);
@@ -147,7 +147,7 @@ public class AfterFightTests : Play
     }
 
     [Fact]
-    public void Job43_AfterBattleButtons()
+    public void AfterBattleButtons()
     {
         UFEBridgeScript.instance.enemyIndex = 3;
         Won();
@@ -174,7 +174,7 @@ public class AfterFightTests : Play
     }
 
     [Fact]
-    public void Job44_EngineScreens()
+    public void EngineScreens()
     {
         foreach ((string screen, string button, string next) in new[]
         {

@@ -9,7 +9,7 @@ using Xunit;
 public class DataTests : Play
 {
     [Fact]
-    public void Job45_Tournament()
+    public void Tournament()
     {
         Assert.Equal(new[] { "Qualifying", "First Round", "Semi Final", "Final" }, Enumerable.Range(0, 4).Select(GameModeManager.tournamentMatchTitle));
         for (int i = 0; i < 50; i++)
@@ -33,7 +33,7 @@ public class DataTests : Play
     }
 
     [Fact]
-    public void Job46_WorldMapProgress()
+    public void WorldMapProgress()
     {
         LevelSelectionManager map = LevelSelectionManager.instance;
         Assert.Equal(13, map.teamsForContinent(5).Length);
@@ -67,7 +67,7 @@ public class DataTests : Play
     }
 
     [Fact]
-    public void Job47_LevelStars()
+    public void LevelStars()
     {
         GameConstants.SetStarsCount(3, 2);
         GameConstants.SetStarsCount(3, 1);
@@ -97,7 +97,7 @@ public class DataTests : Play
     }
 
     [Fact]
-    public void Job48_Gradient()
+    public void GradientBlendsAlongItsAxis()
     {
         Gradient gradient = Boot.Make("Title").AddComponent<Gradient>();
         VertexHelper mesh = new VertexHelper();
@@ -131,7 +131,7 @@ public class DataTests : Play
     }
 
     [Fact]
-    public void Job49_GUIExtensions()
+    public void GUIExtensions()
     {
         EventSystem events = EventSystem.current;
         events.SetSelected(MainMenuListener.Share);
@@ -150,7 +150,7 @@ public class DataTests : Play
     }
 
     [Fact]
-    public void Job50_CameraFollowAndSpin()
+    public void CameraFollowAndSpin()
     {
         GameObject target = Boot.Make("Target");
         target.transform.position = new Vector3(5, 2, 0);
@@ -168,7 +168,7 @@ public class DataTests : Play
     }
 
     [Fact]
-    public void Job51_TweenSamplesLinkAndBullet()
+    public void TweenSamplesLinkAndBullet()
     {
         GameObject move = Boot.Make("Move");
         move.AddComponent<MoveSample>();
@@ -203,7 +203,7 @@ public class DataTests : Play
     }
 
     [Fact]
-    public void Job52_AnimatorHelpers()
+    public void AnimatorHelpers()
     {
         GameObject fighter = Boot.Make("Fighter");
         Animator animator = fighter.AddComponent<Animator>();
@@ -227,7 +227,7 @@ public class DataTests : Play
     }
 
     [Fact]
-    public void Job53_DemoScene()
+    public void DemoScene()
     {
         Do("open Demo");
         DemoSceneRun demo = Live<DemoSceneRun>();

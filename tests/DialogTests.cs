@@ -7,7 +7,7 @@ using Xunit;
 public class DialogTests : Play
 {
     [Fact]
-    public void Job26_AlertDialog()
+    public void AlertDialog()
     {
         int confirmed = 0;
         AlertDialogManager.AlertDialogConfirmButtonClicked += () => confirmed++;
@@ -26,7 +26,7 @@ public class DialogTests : Play
     }
 
     [Fact]
-    public void Job27_CoinsVideoNoVideoAndKnockoutSummary()
+    public void CoinsVideoNoVideoAndKnockoutSummary()
     {
         int confirmed = 0;
         CoinsVideoDialogManager.CoinsVideoDialogConfirmButtonClicked += () => confirmed++;
@@ -52,7 +52,7 @@ public class DialogTests : Play
     }
 
     [Fact]
-    public void Job28_RatingDialog()
+    public void RatingDialog()
     {
         Object.Instantiate(Resources.Load("SubMenus/5StarRatingDialog"));
         Host.Step();
@@ -72,7 +72,7 @@ public class DialogTests : Play
     }
 
     [Fact]
-    public void Job29_PinDownPrompt()
+    public void PinDownPrompt()
     {
         UFE.StartGame();
         Do("open PinUpDialog");

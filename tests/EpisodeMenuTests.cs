@@ -13,7 +13,7 @@ public class EpisodeMenuTests : Play
     }
 
     [Fact]
-    public void Job12_DailyTimer()
+    public void DailyTimer()
     {
         PlayerPrefs.SetString("PlayDate", DateTime.Now.AddHours(-2).ToString());
         PlayerPrefs.SetString("NextDate", DateTime.Now.AddHours(22).ToString());
@@ -38,7 +38,7 @@ public class EpisodeMenuTests : Play
     }
 
     [Fact]
-    public void Job13_BackToMainMenu()
+    public void BackToMainMenu()
     {
         OpenEpisodeMenu();
         Do("tap EpisodeMenuScript.Back");
@@ -47,7 +47,7 @@ public class EpisodeMenuTests : Play
     }
 
     [Fact]
-    public void Job14_ModeChoice()
+    public void ModeChoice()
     {
         OpenEpisodeMenu();
         Do("tap EpisodeMenuScript.comboSelectionMenu 1");
@@ -91,7 +91,7 @@ public class EpisodeMenuTests : Play
     }
 
     [Fact]
-    public void Job15_KnockoutMode()
+    public void KnockoutMode()
     {
         OpenEpisodeMenu();
         Do("tap EpisodeMenuScript.GoToCareerModeScreen");
@@ -105,7 +105,7 @@ public class EpisodeMenuTests : Play
     }
 
     [Fact]
-    public void Job16_InfiniteBattle()
+    public void InfiniteBattle()
     {
         GameConstants.saveCurrentPlayer(20);
         OpenEpisodeMenu();
@@ -133,7 +133,7 @@ public class EpisodeMenuTests : Play
     }
 
     [Fact]
-    public void Job17_UnlockAllModesAndComingSoon()
+    public void UnlockAllModesAndComingSoon()
     {
         OpenEpisodeMenu();
         Do("tap EpisodeMenuScript.UnlockAllModes2");
@@ -149,7 +149,7 @@ public class EpisodeMenuTests : Play
     }
 
     [Fact]
-    public void Job18_DailyChallenge()
+    public void DailyChallenge()
     {
         OpenEpisodeMenu();
         Do("tap EpisodeMenuScript.playDailyChallengeButton");

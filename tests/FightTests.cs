@@ -22,7 +22,7 @@ public class FightTests : Play
     }
 
     [Fact]
-    public void Job30_Entrance()
+    public void Entrance()
     {
         Random.InitState(1);
         Do("open WarmUp");
@@ -53,7 +53,7 @@ public class FightTests : Play
     }
 
     [Fact]
-    public void Job31_ComboGauge()
+    public void ComboGauge()
     {
         GameConstants.setStamina(17, 65);
         GameConstants.setStamina(18, 13);
@@ -93,7 +93,7 @@ public class FightTests : Play
     }
 
     [Fact]
-    public void Job32_Tutorial()
+    public void Tutorial()
     {
         GameConstants.MapLevelNo = 1;
         Fight(GameMode.MapMode);
@@ -129,7 +129,7 @@ public class FightTests : Play
     }
 
     [Fact]
-    public void Job33_ObjectCombo()
+    public void ObjectCombo()
     {
         Fight();
         UFE.SetCPU(2, false);
@@ -147,7 +147,7 @@ public class FightTests : Play
     }
 
     [Fact]
-    public void Job34_DamageNumbers()
+    public void DamageNumbers()
     {
         Fight();
         FloatingTextController.Initialize();
@@ -163,7 +163,7 @@ public class FightTests : Play
     }
 
     [Fact]
-    public void Job35_Blood()
+    public void Blood()
     {
         Fight();
         InGameEffectsMenuManager effects = InGameEffectsMenuManager.instance;
@@ -190,7 +190,7 @@ public class FightTests : Play
     }
 
     [Fact]
-    public void Job36_Pause()
+    public void Pause()
     {
         Fight();
         Do("open Pause");
@@ -231,7 +231,7 @@ public class FightTests : Play
     }
 
     [Fact]
-    public void Job37_KnockoutEnd()
+    public void KnockoutEnd()
     {
         UFEBridgeScript.instance.winnerName = GameConstants.getPlayerName();
         UFEBridgeScript.instance.enemyIndex = 2;

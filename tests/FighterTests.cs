@@ -18,7 +18,7 @@ public class FighterTests : Play
     }
 
     [Fact]
-    public void Job19_SelectionOpensWithLocksAndScrolls()
+    public void SelectionOpensWithLocksAndScrolls()
     {
         GameConstants.unlockItem("Player25");
         PlayerSelectionMenuListener select = Selection();
@@ -35,7 +35,7 @@ public class FighterTests : Play
     }
 
     [Fact]
-    public void Job20_ChooseTheTeam()
+    public void ChooseTheTeam()
     {
         GameConstants.unlockItem("Player21");
         PlayerSelectionMenuListener select = Selection();
@@ -53,7 +53,7 @@ public class FighterTests : Play
     }
 
     [Fact]
-    public void Job21_UnlockAllPlayers()
+    public void UnlockAllPlayers()
     {
         GameConstants.unlockItem("Player20");
         PlayerSelectionMenuListener select = Selection();
@@ -69,7 +69,7 @@ public class FighterTests : Play
     }
 
     [Fact]
-    public void Job22_PreviewShowsFighterAndGoesBack()
+    public void PreviewShowsFighterAndGoesBack()
     {
         GameConstants.setHealth(20, 875);
         Selection();
@@ -92,7 +92,7 @@ public class FighterTests : Play
     }
 
     [Fact]
-    public void Job23_Upgrades()
+    public void Upgrades()
     {
         GameConstants.updateCoins(60);
         Selection();
@@ -120,7 +120,7 @@ public class FighterTests : Play
     }
 
     [Fact]
-    public void Job24_BuyWithCoins()
+    public void BuyWithCoins()
     {
         int price = GameConstants.itemPrice[2];
         GameConstants.updateCoins(price - 1);
@@ -142,7 +142,7 @@ public class FighterTests : Play
     }
 
     [Fact]
-    public void Job25_UnlockWithAds()
+    public void UnlockWithAds()
     {
         Selection();
         Do("tap PlayerSelectionMenuListener.PlayerCellClicked 6", "tap PlayerPreviewMenuListener.buy", "tap WatchAddAlertDialogEditePlayer.UnlockPlayerWithAdds");

@@ -8,7 +8,7 @@ using Xunit;
 public class MainMenuTests : Play
 {
     [Fact]
-    public void Job01_StartShowsMenuCoinsFighterBannerAndMusic()
+    public void StartShowsMenuCoinsFighterBannerAndMusic()
     {
         Assert.True(Shown("MainMenu"));
         Assert.Equal("0", HeaderMenuListener.Share.coinsText.text);
@@ -35,7 +35,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void Job02_SoundIsStoredAndShownInSettings()
+    public void SoundIsStoredAndShownInSettings()
     {
         Do("tap MainMenuListener.SoundOnOff true");
         Assert.False(ControllerScript.isSoundOn());
@@ -54,7 +54,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void Job03_ExitButtonAndBackKeyQuit()
+    public void ExitButtonAndBackKeyQuit()
     {
         Do("tap MainMenuListener.exitButton");
         Assert.True(Host.QuitAsked);
@@ -64,7 +64,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void Job04_PlayOpensEpisodeMenuAfterDelay()
+    public void PlayOpensEpisodeMenuAfterDelay()
     {
         Do("tap MainMenuListener.PressPlay", "wait 0.4");
         Assert.True(Shown("MainMenu"));
@@ -74,7 +74,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void Job05_EditPlayerOpensFighterSelection()
+    public void EditPlayerOpensFighterSelection()
     {
         Do("tap MainMenuListener.editPlayerButtonClicked");
         Assert.True(Shown("PlayerSelectionMenu"));
@@ -82,7 +82,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void Job06_ModesOpenTheirScreens()
+    public void ModesOpenTheirScreens()
     {
         Do("tap MainMenuListener.quickStartButtonClicked");
         Assert.True(Shown("MapMenu"));
@@ -102,7 +102,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void Job07_ClearAllErasesData()
+    public void ClearAllErasesData()
     {
         GameConstants.updateCoins(300);
         Do("tap MainMenuListener.clearAllClicked");
@@ -111,7 +111,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void Job08_LinksOpenPages()
+    public void LinksOpenPages()
     {
         Do("tap MainMenuListener.RateUsButtonClicked", "tap MainMenuListener.moreGames", "tap MainMenuListener.YoutubeLink", "tap MainMenuListener.FacebookLink");
         Assert.Equal("https://play.google.com/store/apps/details?id=" + AdConstants.packageName, Host.Opened[0]);
@@ -122,7 +122,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void Job09_FreeCoinsVideo()
+    public void FreeCoinsVideo()
     {
         Do("tap MainMenuListener.WatchVideoAdsClicked");
         Assert.Equal(100, GameConstants.getCoins());
@@ -139,7 +139,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void Job10_PurchasesUnpaidGrantNothing()
+    public void PurchasesUnpaidGrantNothing()
     {
         Do("tap MainMenuListener.AdsBlock", "tap MainMenuListener.RestorePurchase");
         Assert.True(AdConstants.shoudDisplayAds());
@@ -167,7 +167,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void Job11_InfiniteBattleFromMainMenu()
+    public void InfiniteBattleFromMainMenu()
     {
         Do("tap MainMenuListener.multiEnemiesButtonClicked");
         Assert.Contains("complete 5 levels", Texts());
