@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class DragAndDropPlayer : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
 	public static DragAndDropPlayer draggedItem;
-	DragAndDropPlayer DummydraggedItem;
+	DragAndDropPlayer hiddenItem;
 	public static GameObject icon;
 
 	public static DragAndDropPlayerCell sourceCell;
@@ -49,7 +49,7 @@ public class DragAndDropPlayer : MonoBehaviour, IBeginDragHandler, IDragHandler,
 			draggedItem = this;
 			// Kept per instance because ResetConditions clears the static draggedItem, and the
 			// hidden image must still be shown again.
-			DummydraggedItem = draggedItem;
+			hiddenItem = draggedItem;
 
 			// Needs a parent and a grandparent; the original image is hidden only inside "content"
 			// or "tutorialMask".
@@ -100,9 +100,9 @@ public class DragAndDropPlayer : MonoBehaviour, IBeginDragHandler, IDragHandler,
 		// Every instance checks this each physics step, so a second touch cancels the drag.
 		if (Input.touchCount > 1)
 		{
-			if (DummydraggedItem != null)
+			if (hiddenItem != null)
 			{
-				DummydraggedItem.gameObject.GetComponent<Image>().enabled = true;
+				hiddenItem.gameObject.GetComponent<Image>().enabled = true;
 			}
 			ResetConditions();
 		}
@@ -110,8 +110,8 @@ public class DragAndDropPlayer : MonoBehaviour, IBeginDragHandler, IDragHandler,
 
 	public void OnEndDrag(PointerEventData eventData)
 	{
-		if (DummydraggedItem != null)
-			DummydraggedItem.gameObject.GetComponent<Image>().enabled = true;
+		if (hiddenItem != null)
+			hiddenItem.gameObject.GetComponent<Image>().enabled = true;
 		ResetConditions();
 	}
 
