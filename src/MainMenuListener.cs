@@ -97,9 +97,9 @@ public class MainMenuListener : MonoBehaviour
         Player.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
         animator.Play("Idle");
 
-        // Unlike the checked lookup above, this requires a "UI"-tagged object with an
+        // Unlike the checked use above, this requires a "UI"-tagged object with an
         // AdController.
-        GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>().ShowBannerAd();
+        ui.GetComponent<AdController>().ShowBannerAd();
 
         BackgroundMusicController.instance.gameObject.GetComponent<AudioSource>().clip = BackgroundMusicController.instance.BMSound;
         BackgroundMusicController.instance.play();
